@@ -1,0 +1,19 @@
+using UnityEngine;
+using System;
+
+public static class DateTimeExtension
+{
+    public static long currenttimemillis(this DateTime dt)
+    {
+        return (long)(dt - new DateTime(1970, 1, 1)).TotalMilliseconds;
+    }
+
+    public static DateTime ConvertLongDateTime(long d)
+    {
+        DateTime dt = new DateTime(1970, 1, 1);
+
+        dt = dt.AddSeconds(d / 1000);
+
+        return dt;
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class StreetRendererLayer : MonoBehaviour
+{
+    private void Start()
+    {
+        this.p = base.GetComponent<ParticleSystem>();
+        if (this._renderer == null)
+        {
+            if (this.p != null)
+            {
+                this._renderer = this.p.GetComponent<Renderer>();
+            }
+            else
+            {
+                return;
+            }
+        }
+        this._renderer.sortingLayerName = this.sortingLayerName;
+        this._renderer.sortingOrder = this.sortingOrder;
+    }
+
+    public Renderer _renderer;
+
+    public string sortingLayerName;
+
+    public int sortingOrder;
+
+    private ParticleSystem p;
+}
