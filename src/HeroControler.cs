@@ -152,7 +152,7 @@ public class HeroControler
             return false;
         }
         // 实现武器升级不弹
-        if (heroId != Util.GetWeaponHeroID(heroId)) // 70 武器和战士
+        if (heroId != Util.GetWeaponHeroID(heroId, Util.HeroMaxLevel)) // 70 武器和战士
         {
             HeroUpgrades _nextHero = DataManager.HeroUpgrades.GetObject(_nextId);
             if (Util.CanBuy(_nextHero.Gold, _nextHero.Gems))

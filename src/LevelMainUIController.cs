@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using BroadcastFramework;
 using UnityEngine;
 using Broadcast;
-using SoyEngine.Proto43;
 
 public class LevelMainUIController : BaseWin
 {
@@ -239,7 +237,7 @@ public class LevelMainUIController : BaseWin
         // The text is set even when hidden; the total of 5 is fixed.
         m_wheelPrompt.text = string.Format(GlobalText.LevelText, time, 5);
 
-        if (Util.CanBuy(Item_Type.Gem, SlotControler.TenSlotGem) && !m_SlotPrompt.transform.parent.GetComponent<HudButton>().lockFlag)
+        if (Util.CanBuy(0, SlotControler.TenSlotGem) && !m_SlotPrompt.transform.parent.GetComponent<HudButton>().lockFlag)
         {
             m_SlotPrompt.SetActive(true);
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Broadcast;
-using BroadcastFramework;
 
 public class PanelJueJinControler : BaseWin
 {

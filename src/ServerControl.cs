@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using LitJson;
 using Broadcast;
-using IAPTool;
 
 public class ServerControl : MonoBehaviour
 {

@@ -241,7 +241,7 @@ public static class Util
     /// <param name="src">需要分割的源数据</param>
     /// <param name="_split">分隔符</param>
     /// <returns>转换后Int数组</returns>
-    public static int[] GetIntArrayFromString(string src, char _split = ',')
+    public static int[] GetIntArrayFromString(this string src, char _split = ',')
     {
         if (String.IsNullOrEmpty(src))
         {
@@ -268,7 +268,7 @@ public static class Util
     /// <param name="src">需要分割的源数据</param>
     /// <param name="_split">分隔符</param>
     /// <returns>转换后String数组</returns>
-    public static string[] GetStringArrayFromString(string src, char _split = ',')
+    public static string[] GetStringArrayFromString(this string src, char _split = ',')
     {
         if (String.IsNullOrEmpty(src))
         {

@@ -1,0 +1,4 @@
+public enum DB_ENV
+{
+    DEV,
+}

@@ -1,0 +1,5 @@
+public enum Fragment_Type
+{
+    Hero,
+    Weapon,
+}

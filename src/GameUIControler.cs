@@ -1,0 +1,114 @@
+using UnityEngine;
+
+/// <summary>
+/// 主城（Level 场景）的 UI 控制，挂在 "UI Root" 上，与 HudManager 同在。
+/// </summary>
+public class GameUIControler : MonoBehaviour
+{
+    public static GameUIControler m_pIns = null;
+
+    /// <summary>
+    /// 顶栏标题（可不设）
+    /// </summary>
+    public UILabel title;
+
+    /// <summary>
+    /// 本次进入主城是否已弹过每日奖励
+    /// </summary>
+    public bool dailyAwardsIsShow = false;
+
+    /// <summary>
+    /// 本次进入主城是否已弹过开场礼包
+    /// </summary>
+    public bool mainGiftIsShow = false;
+
+    /// <summary>
+    /// 是否在引导中
+    /// </summary>
+    public bool guideFlag = false;
+
+    /// <summary>
+    /// 上次 HudButton 生效的时间（所有 HudButton 共用的防连点）
+    /// </summary>
+    public float hudButtonTime = 0f;
+
+    /// <summary>
+    /// 商店要显示的页：0 宝石，1 武器，2 碎片
+    /// </summary>
+    public int shopIndex = 0;
+
+    /// <summary>
+    /// 特殊关卡界面要显示的类型
+    /// </summary>
+    public int tjlIndex = 0;
+
+    void Awake()
+    {
+        m_pIns = this;
+    }
+
+    public static void SetTitle(string _title)
+    {
+        if (m_pIns != null && m_pIns.title != null)
+        {
+            m_pIns.title.text = _title;
+        }
+    }
+
+    /// <summary>
+    /// 从主界面打开一个界面，关闭时回到主界面
+    /// </summary>
+    private void OpenFromMain(HudType _hudType)
+    {
+        HudManager.Instance.OpenHud(_hudType, true, HudType.Level_PanelMain);
+    }
+
+    public void InvokeOpenWeapon()
+    {
+        OpenFromMain(HudType.PanelWeapon);
+    }
+
+    public void InvokeOpenToHero()
+    {
+        OpenFromMain(HudType.PanelHero);
+    }
+
+    public void InvokeOpenToPartner()
+    {
+        OpenFromMain(HudType.PanelPartner);
+    }
+
+    public void InvokeOpenJueJin()
+    {
+        OpenFromMain(HudType.PanelJueJin);
+    }
+
+    public void InvokeOpenVIP()
+    {
+        OpenFromMain(HudType.PanelVIP);
+    }
+
+    public void InvokeOpenTJL(int _tjlIndex)
+    {
+        tjlIndex = _tjlIndex;
+        OpenFromMain(HudType.PanelTJL);
+    }
+
+    public void InvokeOpenShopGem()
+    {
+        shopIndex = 0;
+        OpenFromMain(HudType.PanelShop);
+    }
+
+    public void InvokeOpenShopWeapon()
+    {
+        shopIndex = 1;
+        OpenFromMain(HudType.PanelShop);
+    }
+
+    public void InvokeOpenShopFragment()
+    {
+        shopIndex = 2;
+        OpenFromMain(HudType.PanelShop);
+    }
+}

@@ -1,0 +1,6 @@
+public enum HeroIconScriptPanelFlag
+{
+    PanelHero,
+    PanelChangeHero,
+    PanelGetHero,
+}

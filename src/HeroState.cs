@@ -1,0 +1,6 @@
+public enum HeroState
+{
+    Normal,
+    Breaking,
+    DaoSkill,
+}

@@ -1,0 +1,5 @@
+public enum MedalPanel
+{
+    ACHIEVEMENT,
+    DAILY,
+}

@@ -1,0 +1,6 @@
+public enum WeaponEquipeFlag
+{
+    None,
+    Equipe,
+    PartnerEquipe,
+}

@@ -1,0 +1,8 @@
+public enum ZombieAttackMode
+{
+    Attacking,
+    Free,
+    Guard,
+    Passive,
+    Static,
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine: UnityEngine.Application (an Android device on a local network).
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static int targetFrameRate = -1;
+
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
+
+        public static void OpenURL(string _url)
+        {
+            Debug.Log("Application.OpenURL " + _url);
+        }
+    }
+}

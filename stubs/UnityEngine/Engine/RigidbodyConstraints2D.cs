@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: UnityEngine.RigidbodyConstraints2D.
+namespace UnityEngine
+{
+    public enum RigidbodyConstraints2D
+    {
+        None = 0,
+        FreezePositionX = 1,
+        FreezePositionY = 2,
+        FreezePosition = 3,
+        FreezeRotation = 4,
+        FreezeAll = 7,
+    }
+}

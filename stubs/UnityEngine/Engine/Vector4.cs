@@ -1,0 +1,36 @@
+// Stand-in for the Unity engine: UnityEngine.Vector4.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Vector4
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Vector4(float _x, float _y, float _z, float _w)
+        {
+            x = _x;
+            y = _y;
+            z = _z;
+            w = _w;
+        }
+
+        public static Vector4 Lerp(Vector4 _a, Vector4 _b, float _t)
+        {
+            _t = Mathf.Clamp01(_t);
+            return new Vector4(_a.x + (_b.x - _a.x) * _t, _a.y + (_b.y - _a.y) * _t, _a.z + (_b.z - _a.z) * _t, _a.w + (_b.w - _a.w) * _t);
+        }
+
+        public static implicit operator Vector4(Vector3 _v) { return new Vector4(_v.x, _v.y, _v.z, 0f); }
+        public static implicit operator Vector3(Vector4 _v) { return new Vector3(_v.x, _v.y, _v.z); }
+
+        public override string ToString()
+        {
+            return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
+        }
+    }
+}
