@@ -13,7 +13,7 @@ using Xunit;
 public static class Game
 {
     static readonly string Dir = AppContext.BaseDirectory;
-    static readonly string ServerUrl = StartServer();
+    public static readonly string ServerUrl = StartServer();
 
     static string StartServer()
     {

@@ -6,7 +6,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Program
+public static class Player
 {
     public static int Main()
     {
