@@ -17,9 +17,11 @@ public static class SceneBuilders
     {
         ALBERIXManager manager = ALBERIXManager.sharedInstance;
         ServerTime serverTime = ServerTime.Instance;
-        new GameObject("PGIOSManager").AddComponent<PGIOSManager>();
+        // kept as the scene held it (PGIOSManager keeps itself only in Start)
+        Object.DontDestroyOnLoad(new GameObject("PGIOSManager").AddComponent<PGIOSManager>());
         new GameObject("StoreKitEventListener").AddComponent<Prime31.StoreKitEventListener>();
         AdStrategy adStrategy = AdStrategy.Instance;
+        Object.DontDestroyOnLoad(GameObject.Find(AdStrategy.EVENT_ENTITY));
         SceneManager.LoadScene(SceneName.Level.ToString());
     }
 
@@ -32,8 +34,21 @@ public static class SceneBuilders
         HudManager.Instance.OpenHud(HudType.Level_PanelMain, false, HudType.None, false);
     }
 
+    // the battle camera, the scene with its roots, the UI root with the battle UI; BattleScene.Start
+    // then loads the level GameRunningData.LevelId names
     static void BuildBattle()
     {
-        throw new System.NotImplementedException("issue 8");
+        Make("Prefab/Battle/BattleCamera", null);
+        Make("Prefab/Battle/BattleScene", null);
+        GameObject uiRoot = new GameObject("UI Root");
+        uiRoot.AddComponent<HudManager>();
+        Make("Prefab/UI/BattleUI", uiRoot.transform);
+    }
+
+    static GameObject Make(string _path, Transform _parent)
+    {
+        GameObject go = Object.Instantiate(Resources.Load(_path), _parent) as GameObject;
+        go.name = go.name.Replace("(Clone)", string.Empty);
+        return go;
     }
 }

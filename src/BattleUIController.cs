@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 战斗界面：头像、等级、血条、技能按钮、街道
+/// 战斗界面：头像、等级、血条、技能按钮、街道；前进、后退、开火按钮（再按一次停下）
 /// </summary>
 public class BattleUIController : MonoBehaviour
 {
@@ -27,5 +27,27 @@ public class BattleUIController : MonoBehaviour
     void Awake()
     {
         m_pIns = this;
+    }
+
+    public void OnForward()
+    {
+        Walk(1);
+    }
+
+    public void OnBack()
+    {
+        Walk(-1);
+    }
+
+    void Walk(int _dir)
+    {
+        Hero hero = BattleScene.Instance.GetHero();
+        hero.moveDir = hero.moveDir == _dir ? 0 : _dir;
+    }
+
+    public void OnFire()
+    {
+        Hero hero = BattleScene.Instance.GetHero();
+        hero.firing = !hero.firing;
     }
 }

@@ -27,7 +27,7 @@ public class Character : SceneObject
     /// </summary>
     public Transform Pivot;
     /// <summary>
-    /// 可移动范围（用 yMin、yMax）
+    /// 可移动范围（x 到 x+width 为横向，yMin 到 yMax 为纵向）
     /// </summary>
     public Rect moveRange;
     /// <summary>
@@ -38,13 +38,20 @@ public class Character : SceneObject
     protected GameObjectPool _pool;
 
     /// <summary>
-    /// 每次从池中取出后调用，_pool 为回收的池（null 时销毁）
+    /// 每次从池中取出后调用（子类先按行设好 lifeMax），_pool 为回收的池（null 时销毁）
     /// </summary>
     public virtual void Init(GameObjectPool _pool)
     {
         this._pool = _pool;
         Dying = false;
         life = lifeMax;
+        DieAnimEffect dieEffect = GetComponent<DieAnimEffect>();
+        if (dieEffect != null && dieEffect.AnimSprite.InitTransInfos == null)
+        {
+            // 碎裂前记下各部件的位置，播完后复原
+            dieEffect.Init(this);
+            dieEffect.AnimSprite.InitTransformPos();
+        }
     }
 
     public virtual bool IsHero()
@@ -55,6 +62,22 @@ public class Character : SceneObject
     public virtual bool IsZombie()
     {
         return false;
+    }
+
+    /// <summary>
+    /// 受到伤害，血量到 0 时死亡
+    /// </summary>
+    public virtual void TakeDamage(float _damage)
+    {
+        if (Dying)
+        {
+            return;
+        }
+        life -= _damage;
+        if (life <= 0f)
+        {
+            Die();
+        }
     }
 
     /// <summary>
@@ -71,7 +94,7 @@ public class Character : SceneObject
     }
 
     /// <summary>
-    /// 死亡：广播 CHARACTER_DIE，放出掉落，回到池中
+    /// 死亡：广播 CHARACTER_DIE，放出掉落，播完碎裂（有 DieAnimEffect 时）后回到池中
     /// </summary>
     public virtual void Die()
     {
@@ -83,7 +106,15 @@ public class Character : SceneObject
         life = 0f;
         BroadcastMsg.Instance.Broadcast<Character>(MSG_HUD.CHARACTER_DIE.ToString(), this);
         DropLoot();
-        MyDestroy();
+        DieAnimEffect dieEffect = GetComponent<DieAnimEffect>();
+        if (dieEffect != null)
+        {
+            dieEffect.PlayTest2(MyDestroy);
+        }
+        else
+        {
+            MyDestroy();
+        }
     }
 
     void DropLoot()

@@ -1,17 +1,53 @@
-using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// 每日签到界面。档位 0 人人可领，档位 1、2 在对应 VIP 有剩余天数时可领；每档每天一次，
-/// 领取记录（Pref_Key.DailyAward_HasReceived）每天零点清空。
+/// 领取记录（Pref_Key.DailyAward_HasReceived）由每日刷新（GameUIControler）清空。
+/// 每档一行：今天的奖励，状态 Get（领取按钮：MainButton 组 15，按钮号为档位）、Got、Lock。
 /// </summary>
 public class DailyAwardsUIControler : BaseWin
 {
-    private const string RefreshKey = "DailyAward_RefreshTime";
+    public ItemUIShow[] awards;
+    public Transform[] states;
 
     public override void OnEnable()
     {
-        throw new NotImplementedException("issue 6");
+        MainButton.OnGroupButtonClick += OnButtonClick;
+        RefreshUI();
+    }
+
+    public override void OnDisable()
+    {
+        MainButton.OnGroupButtonClick -= OnButtonClick;
+    }
+
+    public void OnButtonClick(int Group, int which)
+    {
+        if (Group != 15)
+        {
+            return;
+        }
+        if (CanReceive(which))
+        {
+            DailyAwardsControler.Instance.getDaily(which);
+            RefreshUI();
+        }
+        else
+        {
+            (HudManager.Instance.OpenHud(HudType.PanelDialog).BaseWin as DialogUIControl).ShowDailyAward(false);
+        }
+    }
+
+    void RefreshUI()
+    {
+        for (int i = 0; i < awards.Length; i++)
+        {
+            bool isGet = HasReceived(i);
+            // 领过后天数已前进，显示刚领的那天
+            awards[i].Init(isGet ? DailyAwardsControler.Instance.getLastSlotData(i) : DailyAwardsControler.Instance.getCurrSlotData(i));
+            states[i].SetChildActive(isGet ? "Got" : (IsOpen(i) ? "Get" : "Lock"));
+        }
     }
 
     /// <summary>
@@ -19,21 +55,18 @@ public class DailyAwardsUIControler : BaseWin
     /// </summary>
     public static bool CanReceive(int _tier)
     {
-        RefreshDay();
-        if (!IsOpen(_tier) || DailyAwardsControler.Instance.getCurrSlotData(_tier) == null)
-        {
-            return false;
-        }
+        return IsOpen(_tier) && DailyAwardsControler.Instance.getCurrSlotData(_tier) != null && !HasReceived(_tier);
+    }
+
+    private static bool HasReceived(int _tier)
+    {
         Dictionary<int, bool> received = GameRunningData.Load<Dictionary<int, bool>>(Pref_Key.DailyAward_HasReceived.ToString());
-        if (received == null)
+        bool isGet = false;
+        if (received != null)
         {
-            // 还没有服务器时间、未清过记录时，建一个空记录
-            received = new Dictionary<int, bool>();
-            GameRunningData.Save<Dictionary<int, bool>>(Pref_Key.DailyAward_HasReceived.ToString(), received);
+            received.TryGetValue(_tier, out isGet);
         }
-        bool isGet;
-        received.TryGetValue(_tier, out isGet);
-        return !isGet;
+        return isGet;
     }
 
     private static bool IsOpen(int _tier)
@@ -47,16 +80,5 @@ public class DailyAwardsUIControler : BaseWin
             return VipControler.Instance.GetVIPLeft((VIPFLAG)_tier) > 0;
         }
         return false;
-    }
-
-    /// <summary>
-    /// 过了零点（或从未领过）时把领取记录清空
-    /// </summary>
-    private static void RefreshDay()
-    {
-        if (Util.GetTimeRefreshEveryDay(RefreshKey, 0, 0))
-        {
-            GameRunningData.Save<Dictionary<int, bool>>(Pref_Key.DailyAward_HasReceived.ToString(), new Dictionary<int, bool>());
-        }
     }
 }

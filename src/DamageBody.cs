@@ -44,11 +44,7 @@ public class DamageBody : SceneObject
             {
                 continue;
             }
-            enemy.life -= damage;
-            if (enemy.life <= 0f)
-            {
-                enemy.Die();
-            }
+            enemy.TakeDamage(damage);
         }
     }
 

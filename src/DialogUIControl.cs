@@ -23,7 +23,10 @@ public class DialogUIControl : BaseWin
     private const string DailyAwardGet = "签到奖励领取成功";
     private const string DailyAwardHasGet = "今日签到奖励已领取";
     private const string LotteryNotEnough = "彩票不足，无法抽奖";
-    private const string WheelGet = "恭喜获得{0} x{1}，奖励已发到邮箱";
+    private const string LotteryGet = "领取彩票";
+    private const string WheelGet = "恭喜获得{0} x{1}";
+    private const string WheelGetEntity = "恭喜获得{0} x{1}，奖励已发到邮箱";
+    private const string EditNameTitle = "修改昵称";
 
     /// <summary>
     /// 填对话框。_close 为 null 时不显示关闭按钮。
@@ -100,29 +103,76 @@ public class DialogUIControl : BaseWin
     }
 
     /// <summary>
-    /// 转盘没有彩票
+    /// 转盘没有彩票：确定领取一张（BigWheel.GetLottery）
     /// </summary>
     public void ShowGetLottery()
     {
-        SetDialog(GlobalText.DialogTitleTip, LotteryNotEnough, GlobalText.DialogOk, null, null);
+        BigWheel wheel = (HudManager.Instance.GetHud(HudType.PanelBig_Wheel).BaseWin as BigWheelUIControler).mainSlot;
+        SetDialog(GlobalText.DialogTitleTip, LotteryNotEnough, LotteryGet, wheel.GetLottery, GlobalText.DialogClose);
     }
 
     /// <summary>
-    /// 转盘抽中的奖励（服务器以邮件发放）
+    /// 转盘抽中的奖励：游戏道具在此加上，实物奖励由服务器以邮件发放
     /// </summary>
     public void ShowWheelGet(SlotData _slotData)
     {
-        SetDialog(GlobalText.DialogTitleTip, string.Format(WheelGet, _slotData.Name, _slotData.Amount), GlobalText.DialogOk, null, null);
+        bool entity = _slotData.Type == (int)Item_Type.Entity;
+        if (!entity)
+        {
+            Util.GetItem(_slotData, false);
+        }
+        SetDialog(GlobalText.DialogTitleTip, string.Format(entity ? WheelGetEntity : WheelGet, _slotData.Name, _slotData.Amount), GlobalText.DialogOk, null, null);
     }
 
+    /// <summary>
+    /// 改名：向服务器取一个随机名字，确定后以它重新注册（服务器只有注册能定名字），再执行 _onOk
+    /// </summary>
     public void ShowEditName(Action _onOk)
     {
-        throw new NotImplementedException("issue 10");
+        SetDialog(EditNameTitle, UserAccount.Instance.UName, GlobalText.DialogOk, null, GlobalText.DialogClose);
+        ServerLogic.Instance.GetRndName(delegate (string _param)
+        {
+            string name = LitJson.JsonMapper.ToObject(_param.Split('|')[1])["u_name"].ToString();
+            content.text = name;
+            okButton.onClick = new List<EventDelegate>();
+            EventDelegate.Add(okButton.onClick, delegate ()
+            {
+                CloseOwn();
+                ServerLogic.Instance.Regist(name, GameRunningData.Instance.BattleHero.HeroId.ToString(), delegate (string _reply)
+                {
+                    UserAccount.Instance.RegistSuccess(LitJson.JsonMapper.ToObject(_reply.Split('|')[1]));
+                    // 新账户要重新上报最高分
+                    ServerLogic.Instance.serviceUpdateRankData = string.Empty;
+                    if (_onOk != null)
+                    {
+                        _onOk();
+                    }
+                }, ShowEditNameFail);
+            });
+        }, ShowEditNameFail, false);
     }
 
+    private void ShowEditNameFail(string _err)
+    {
+        Debug.LogError(_err);
+        (HudManager.Instance.OpenHud(HudType.PanelDialog, false, HudType.None, true).BaseWin as DialogUIControl).ShowConnectFail(GlobalText.ConnectFail, null);
+    }
+
+    /// <summary>
+    /// 排行奖励礼包（Gift.csv 的 _giftId）里的东西
+    /// </summary>
     public void ShowEndlessGiftShow(int _giftId)
     {
-        throw new NotImplementedException("issue 10");
+        GiftData gift = DataManager.GiftDatas.GetObject(_giftId);
+        List<string> items = new List<string>();
+        foreach (string text in new string[] { gift.Gift1Text, gift.Gift2Text, gift.Gift3Text, gift.Gift4Text, gift.Gift5Text })
+        {
+            if (!string.IsNullOrEmpty(text))
+            {
+                items.Add(text);
+            }
+        }
+        SetDialog(gift.Name, string.Join("，", items.ToArray()), GlobalText.DialogOk, null, null);
     }
 
     /// <summary>

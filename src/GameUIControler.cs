@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,6 +7,11 @@ using UnityEngine;
 public class GameUIControler : MonoBehaviour
 {
     public static GameUIControler m_pIns = null;
+
+    /// <summary>
+    /// 上次每日刷新的时间（秒）
+    /// </summary>
+    private const string RefreshDayKey = "RefreshEveryDay";
 
     /// <summary>
     /// 顶栏标题（可不设）
@@ -42,9 +48,44 @@ public class GameUIControler : MonoBehaviour
     /// </summary>
     public int tjlIndex = 0;
 
+    /// <summary>
+    /// 英雄界面要显示的类型：100 英雄，200 伙伴
+    /// </summary>
+    public int heroType = 100;
+
     void Awake()
     {
         m_pIns = this;
+        RefreshEveryDay();
+    }
+
+    /// <summary>
+    /// 每天第一次进主城：清签到记录，转盘 5 次，登录天数加一，清每日任务
+    /// </summary>
+    private void RefreshEveryDay()
+    {
+        if (Util.GetTimeRefreshEveryDay(RefreshDayKey, 0, 0))
+        {
+            GameRunningData.Save<Dictionary<int, bool>>(Pref_Key.DailyAward_HasReceived.ToString(), new Dictionary<int, bool>());
+            GameRunningData.SaveData(Pref_Key.BigWheelTimes.ToString(), 5);
+            GameRunningData.SaveData(Pref_Key.LoginDay.ToString(), GameRunningData.LoadData(Pref_Key.LoginDay.ToString(), 0) + 1);
+            MedalControler.ClearDailyTask();
+        }
+    }
+
+    void Start()
+    {
+        // 已注册的玩家进主城时取一次邮件，主界面的邮件提示据此计数
+        if (UserAccount.Instance.IsRegisted && string.IsNullOrEmpty(ServerLogic.Instance.serviceMailData))
+        {
+            ServerLogic.Instance.GetMailLst(UserAccount.Instance.UID, OnMailLst, null, false);
+        }
+    }
+
+    private void OnMailLst(string _param)
+    {
+        ServerLogic.Instance.serviceMailData = _param;
+        Broadcast.BroadcastMsg.Instance.Broadcast(MSG_HUD.REFRESH_SYSTEM_PROMPT.ToString());
     }
 
     public static void SetTitle(string _title)
@@ -70,12 +111,14 @@ public class GameUIControler : MonoBehaviour
 
     public void InvokeOpenToHero()
     {
+        heroType = 100;
         OpenFromMain(HudType.PanelHero);
     }
 
     public void InvokeOpenToPartner()
     {
-        OpenFromMain(HudType.PanelPartner);
+        heroType = 200;
+        OpenFromMain(HudType.PanelHero);
     }
 
     public void InvokeOpenJueJin()

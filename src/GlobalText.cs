@@ -46,6 +46,14 @@ public static class GlobalText
     public const string BigWheelNoTimes = "转盘次数已用完";
     public const string BigWheelMax = "今日转盘次数已达上限";
 
+    // 关卡任务（{0} 目标，{1} 参数）
+    public const string QuestText_Boss = "击败首领";
+    public const string QuestText_Survive = "坚持{0}秒";
+    public const string QuestText_Escape = "{1}秒内撤离";
+    public const string QuestText_Gold = "{0}秒内攻击首领赚取金币";
+    public const string QuestText_EndLess = "坚持到更高层";
+    public const string QuestText_Stage = "消灭所有敌人";
+
     // 破解检测
     public const string ShowPoJie = "检测到游戏版本异常，请下载正版游戏";
     public const string ShowPoJie1 = "检测到游戏版本异常，请下载正版《{0}》";

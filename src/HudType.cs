@@ -40,4 +40,5 @@ public enum HudType
     PanelMailInfo,
     PanelActiveCenter,
     PanelUserInfo,
+    PanelBattlePause,
 }

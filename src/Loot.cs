@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 掉落物（金币、宝石……）
+/// 掉落物（金币、宝石……）：主角走到 1 以内时拾取
 /// </summary>
 public class Loot : SceneObject
 {
@@ -19,6 +19,23 @@ public class Loot : SceneObject
     public virtual void Init(GameObjectPool _pool)
     {
         this._pool = _pool;
+    }
+
+    protected override void Update()
+    {
+        Character hero = BattleScene.Instance != null ? BattleScene.Instance.hero : null;
+        if (hero != null && !hero.Dying && Mathf.Abs(hero.transform.position.x - transform.position.x) < 1f)
+        {
+            Pick();
+        }
+    }
+
+    /// <summary>
+    /// 拾取：数值记入本场，回池
+    /// </summary>
+    public virtual void Pick()
+    {
+        MyDestroy();
     }
 
     public void MyDestroy()

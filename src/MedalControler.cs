@@ -5,13 +5,12 @@ using System.Collections.Generic;
 /// Category：1 英雄与武器升级次数，2 击杀数，3 普通关，4 困难关，5~7 特殊关，8 幸运转盘，9 老虎机，
 /// 10 无尽模式，11 击杀首领数，12 战斗时长（分钟）。
 /// 成就用累计数；每日任务用今天的数：3~10 由 RefreshCountDailyTask / RefreshLevelCountDailyTask 累加，
-/// 1、2、11、12 为累计数减去今天开始时的值。换天时清零，已领取的每日任务也清空。
+/// 1、2、11、12 为累计数减去今天开始时的值。换天时（GameUIControler 的每日刷新）由 ClearDailyTask 清零。
 /// </summary>
 public static class MedalControler
 {
     public const int FinishedProgress = -100;
 
-    private const string DailyDayKey = "DailyTaskDay";
     private const string DailyCountKey = "DailyTaskCount";
     private const string DailyBaseKey = "DailyTaskBase";
     private const string TotalCountKey = "TaskCountTotal";
@@ -39,7 +38,6 @@ public static class MedalControler
 
     public static List<DailyData> GetAllDailyDataShouldShow()
     {
-        RefreshDay();
         Dictionary<int, int> counts = LoadCounts(DailyCountKey);
         Dictionary<int, int> bases = LoadCounts(DailyBaseKey);
         List<DailyData> _list = new List<DailyData>();
@@ -60,7 +58,6 @@ public static class MedalControler
     /// </summary>
     public static void RefreshCountDailyTask(int _category, int _count)
     {
-        RefreshDay();
         AddCount(DailyCountKey, _category, _count);
         AddCount(TotalCountKey, _category, _count);
     }
@@ -85,7 +82,6 @@ public static class MedalControler
             default:
                 return;
         }
-        RefreshDay();
         AddCount(DailyCountKey, category, 1);
     }
 
@@ -158,13 +154,8 @@ public static class MedalControler
     /// <summary>
     /// 换天：今天的次数清零，记下累计数的起点，清空已领取的每日任务
     /// </summary>
-    private static void RefreshDay()
+    public static void ClearDailyTask()
     {
-        int today = Util.GetCurrentTime();
-        if (GameRunningData.LoadData(DailyDayKey, 0) == today)
-        {
-            return;
-        }
         Dictionary<int, int> bases = new Dictionary<int, int>();
         foreach (int category in CounterCategories)
         {
@@ -174,7 +165,6 @@ public static class MedalControler
         GameRunningData.Save<Dictionary<int, int>>(DailyCountKey, new Dictionary<int, int>());
         GameRunningData.Instance.ReceivedDaily.Clear();
         GameRunningData.Save();
-        GameRunningData.SaveData(DailyDayKey, today);
     }
 
     private static Dictionary<int, int> LoadCounts(string _key)

@@ -23,7 +23,10 @@ public class PartnerControler
     /// </summary>
     public const int MaxEquip = 2;
 
-    private BattleHeroData GetPartner(int _heroId)
+    /// <summary>
+    /// 拥有的队友记录（带武器），没有为 null
+    /// </summary>
+    public BattleHeroData GetPartner(int _heroId)
     {
         foreach (BattleHeroData partner in GameRunningData.Instance.BattleAllPartners)
         {

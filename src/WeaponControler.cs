@@ -214,7 +214,7 @@ public class WeaponControler
     }
 
     /// <summary>
-    /// 主角装备这把武器：放进第一个空位，没有空位就换掉当前使用的那把
+    /// 主角装备这把武器：放进第一个空位（0号位为主角自带武器，出战时总被换回），没有空位不装备
     /// </summary>
     public void EquipWeapon(int weaponId)
     {
@@ -222,13 +222,12 @@ public class WeaponControler
         {
             return;
         }
-        BattleHeroData hero = GameRunningData.Instance.BattleHero;
-        int slot = Array.FindIndex(hero.Weapons, w => w == null || w.WeaponId == 0);
-        if (slot == -1)
+        BattleWeapon[] weapons = GameRunningData.Instance.BattleHero.Weapons;
+        int slot = Array.FindIndex(weapons, w => w == null || w.WeaponId == 0);
+        if (slot != -1)
         {
-            slot = hero.EquipIndex;
+            weapons[slot] = new BattleWeapon { WeaponId = Util.GetCurrMaxID(true, weaponId) };
         }
-        hero.Weapons[slot] = new BattleWeapon { WeaponId = Util.GetCurrMaxID(true, weaponId) };
     }
     #endregion
 }

@@ -32,6 +32,7 @@ public static class InGame
         }
         typeof(AdStrategy).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic)
             .SetValue(null, Activator.CreateInstance(typeof(AdStrategy), true));
+        UnityEngine.Object.DontDestroyOnLoad(GameObject.Find(AdStrategy.EVENT_ENTITY));
         if (_savedData != null)
         {
             _savedData();

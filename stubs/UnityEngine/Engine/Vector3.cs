@@ -30,7 +30,7 @@ namespace UnityEngine
         internal static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
-        internal float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         internal float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
         internal Vector3 normalized

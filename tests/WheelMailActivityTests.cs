@@ -1,0 +1,95 @@
+using System.Net.Http;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using Xunit;
+
+// Big wheel, mail and activity center, through the screens and the game server stand-in.
+public class WheelMailActivityTests
+{
+    static readonly HttpClient Http = new HttpClient();
+
+    static string Server(string _fileAndQuery)
+    {
+        return Http.GetStringAsync(Game.ServerUrl + "/1.0/test/" + _fileAndQuery).Result;
+    }
+
+    static string Label(string _path)
+    {
+        return GameObject.Find(_path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void WheelSpinTakesASpinAndATicketOnlyWhenTheServerAccepts()
+    {
+        InGame.Begin(() =>
+        {
+            PlayerPrefs.SetInt("BigWheelTimes", 5);
+            PlayerPrefs.SetInt("BigWheelLottery", 2);
+            PlayerPrefs.SetString("GameRunningData", "{\"CurrLevel\":5,\"isGuide\":false}");
+        });
+        InGame.Do("click UI Root/Level_PanelMain/Wheel");
+        InGame.Do("wait 1");
+        int goldAndGems = GameRunningData.Instance.GoldSize + GameRunningData.Instance.GemSize;
+
+        InGame.Do("click UI Root/PanelBig_Wheel/Wheel/Start");
+        Assert.Equal(4, PlayerPrefs.GetInt("BigWheelTimes"));
+        Assert.Equal(1, PlayerPrefs.GetInt("BigWheelLottery"));
+        InGame.Do("wait 6");
+        // the prize is granted here, or (a real-world prize) sent as a mail, or a ticket given back
+        string prize = Label("UI Root/PanelDialog/Content");
+        Assert.True(GameRunningData.Instance.GoldSize + GameRunningData.Instance.GemSize > goldAndGems
+            || prize.EndsWith("邮箱") || PlayerPrefs.GetInt("BigWheelLottery") == 2, prize);
+
+        // the rest of the day's draws are used elsewhere: the server refuses and nothing is taken
+        for (int i = 0; i < 4; i++)
+        {
+            Server("pk_system.php?opc=300&u_id=" + UserAccount.Instance.UID);
+        }
+        int lottery = PlayerPrefs.GetInt("BigWheelLottery");
+        InGame.Do("click UI Root/PanelBig_Wheel/Wheel/Start");
+        Assert.Equal(4, PlayerPrefs.GetInt("BigWheelTimes"));
+        Assert.Equal(lottery, PlayerPrefs.GetInt("BigWheelLottery"));
+        Assert.Equal(GlobalText.BigWheelMax, Label("UI Root/PanelSimpleDialog/Text"));
+    }
+
+    [Fact]
+    public void AcceptingAMailWithTwoAttachmentsGrantsBoth()
+    {
+        string account = Server("account_system.php?opc=101&u_name=mailtest&u_icon=1");
+        string uid = (string)JsonNode.Parse(account.Split('|')[1])["u_id"];
+        InGame.Begin(() => PlayerPrefs.SetString("USER_ID", uid));
+        // the Level start fetched the mails: the badge counts the unread ones
+        Assert.NotNull(GameObject.Find("UI Root/Level_PanelMain/Mail/Prompt"));
+
+        InGame.Do("click UI Root/Level_PanelMain/Mail");
+        InGame.Do("wait 1");
+        int gold = GameRunningData.Instance.GoldSize;
+        int gems = GameRunningData.Instance.GemSize;
+        InGame.Do("click UI Root/PanelMail/List/0");
+        Assert.Equal("领取", Label("UI Root/PanelMailInfo/Ok/Text"));
+        InGame.Do("click UI Root/PanelMailInfo/Ok");
+        InGame.Do("wait 1");
+
+        Assert.Equal(gold + 1000, GameRunningData.Instance.GoldSize);
+        Assert.Equal(gems + 50, GameRunningData.Instance.GemSize);
+        Assert.Null(GameObject.Find("UI Root/PanelMailInfo"));
+        Assert.Equal("游戏公告", Label("UI Root/PanelMail/List/0/Title"));
+        Assert.Null(GameObject.Find("UI Root/PanelMail/List/1"));
+    }
+
+    [Fact]
+    public void WebCallbackForTheWheelBelowItsLevelShowsTheTip()
+    {
+        InGame.Begin();
+        InGame.Do("click UI Root/Level_PanelMain/HuoDong");
+        InGame.Do("wait 1");
+        InGame.Do("click UI Root/PanelActiveCenter/Right");
+        Assert.NotNull(GameObject.Find("UI Root/PanelActiveCenter/Tips/1"));
+        Assert.Null(GameObject.Find("UI Root/PanelActiveCenter/Tips/0"));
+
+        InGame.Do("send ALBERIXManager webViewCallBack x|1");
+        Assert.Equal(GlobalText.BigWheelNotOpened, Label("UI Root/PanelSimpleDialog/Text"));
+        Assert.NotNull(GameObject.Find("UI Root/PanelActiveCenter"));
+        Assert.Null(HudManager.Instance.GetHud(HudType.PanelBig_Wheel));
+    }
+}
