@@ -36,7 +36,7 @@ public class PanelWeaponInfoControler : BaseWin
     /// </summary>
     private void OnWeaponUpgrade(int _weaponId)
     {
-        //GameRunningData.Save();
+        GameRunningData.Save();
         if (mWeaponData != null && Util.GetOriginalIDEqual(_weaponId, mWeaponData.Id))
         {
             weaponInfoUI.InitLeft_Info(mWeaponData);

@@ -6,6 +6,7 @@ using UnityEngine;
 public class RankControler : ServerBaseWin
 {
     private const string RankItemFilePath = "Prefab/UI/RankItem";
+    private const string SeasonText = "第{0}赛季 {1:MM-dd}~{2:MM-dd}";
 
     public Transform rankRoot;
     public RankItem myRankItem;
@@ -75,8 +76,6 @@ public class RankControler : ServerBaseWin
         DialogUIControl dialog = HudManager.Instance.OpenHud(HudType.PanelDialog, false, HudType.None, true).BaseWin as DialogUIControl;
         dialog.ShowConnectFail(GlobalText.ConnectFail, CloseOwn);
     }
-
-    private const string SeasonText = "第{0}赛季 {1:MM-dd}~{2:MM-dd}";
 
     /// <summary>
     /// 荣誉奖励状态：-1 未达到（最高分低于 Target），0 已领取，1 可领取

@@ -24,27 +24,105 @@ public class EndlessTests
         InGame.Do("wait 2");
     }
 
+    static QuestObjective_EndLess Run()
+    {
+        return BattleScene.Instance.quest.objectives as QuestObjective_EndLess;
+    }
+
+    // runs until the endless result shows (the hero falls once he stops firing)
+    static void WaitForResult()
+    {
+        for (int i = 0; i < 30 && GameObject.Find("UI Root/PanelBattleStatsEndless") == null; i++)
+        {
+            InGame.Do("wait 5");
+        }
+        InGame.Do("wait 2");
+    }
+
+    [Fact]
+    public void TheScreenStartsAFloorUpToOnePastTheBestAsAnEndlessLevel()
+    {
+        InGame.Begin(() =>
+        {
+            PlayerPrefs.SetString("GameRunningData", Unlocked);
+            PlayerPrefs.SetInt("EndlessLevel", 1);
+            PlayerPrefs.SetInt("EndlessScore1", 100);
+        });
+        InGame.Do("click UI Root/Level_PanelMain/Endless");
+        InGame.Do("click UI Root/PanelEndLess/Tabs/Floor/Prev");
+        InGame.Do("click UI Root/PanelEndLess/Tabs/Floor/Next");
+        InGame.Do("click UI Root/PanelEndLess/Tabs/Floor/Next");
+        Assert.Equal("2", Label("UI Root/PanelEndLess/Tabs/Floor/Ceng"));
+        InGame.Do("click UI Root/PanelEndLess/Tabs/Floor/Start");
+        InGame.Do("wait 1");
+
+        Assert.Equal(4, BattleScene.Instance.levelData.Type);
+        // floor 2 goes on from floor 1's score, less a fifth, on floor 2's row
+        Assert.Equal(1, Run().currStage);
+        Assert.Equal(80, Run().score);
+        Assert.Equal(1.5f, (BattleScene.Instance.quest.objectives_stage as QuestObjective_StageForEndless).levelData.DamageScale);
+    }
+
+    [Fact]
+    public void ARunClimbsOnKillsAndItsResultSavesOnlyAHigherScoreAndSpendsATry()
+    {
+        InGame.Begin(() => PlayerPrefs.SetString("GameRunningData", Unlocked));
+        EndlessQuestUIControler.currSelectCeng = 1;
+        InGame.Do("click UI Root/Level_PanelMain/Endless");
+        InGame.Do("click UI Root/PanelEndLess/Tabs/Floor/Start");
+        InGame.Do("click UI Root/BattleUI/Fire");
+        int gold = GameRunningData.Instance.GoldSize;
+        InGame.Do("wait 40");
+        InGame.Do("click UI Root/BattleUI/Forward");
+        InGame.Do("wait 5");
+        QuestObjective_EndLess run = Run();
+        Assert.True(run.currStage >= 1 && run.score >= 60, run.currStage + " " + run.score);
+        int floorScore = PlayerPrefs.GetInt("EndlessScore" + run.currStage);
+        Assert.True(floorScore > 0 && floorScore <= run.score);
+        // the loot picked up is held until the end
+        Assert.Equal(gold, GameRunningData.Instance.GoldSize);
+        InGame.Do("click UI Root/BattleUI/Fire");
+        WaitForResult();
+
+        Assert.True(GameRunningData.Instance.GoldSize > gold);
+        Assert.Equal(run.score, PlayerPrefs.GetInt("EndlessScore"));
+        Assert.Equal(run.currStage, PlayerPrefs.GetInt("EndlessLevel"));
+        Assert.EndsWith(" d:1 t:" + (int)BattleScene.Instance.PlayTime + " l:" + run.currStage, PlayerPrefs.GetString("EndlessOther"));
+        Assert.Equal(2, GameRunningData.GetTJLTypeCount(8));
+        Assert.NotNull(GameObject.Find("UI Root/PanelBattleStatsEndless/NewRecord"));
+        Assert.Equal(run.score.ToString(), Label("UI Root/PanelBattleStatsEndless/Score"));
+
+        // a run without a kill: no record, one more try spent
+        InGame.Do("click UI Root/PanelBattleStatsEndless/Again");
+        WaitForResult();
+        Assert.Equal(run.score, PlayerPrefs.GetInt("EndlessScore"));
+        Assert.Null(GameObject.Find("UI Root/PanelBattleStatsEndless/NewRecord"));
+        Assert.Equal(1, GameRunningData.GetTJLTypeCount(8));
+        InGame.Do("click UI Root/PanelBattleStatsEndless/Close");
+        Assert.NotNull(GameObject.Find("UI Root/Level_PanelMain"));
+    }
+
     [Fact]
     public void RankRowsCarryTheirPrizesAndTheBestIsSentOnce()
     {
-        OpenTab("TabRank", 6000);
+        OpenTab("TabRank", 10000);
         const string rows = "UI Root/PanelEndLess/Tabs/Rank/Root";
         Assert.StartsWith("第", Label("UI Root/PanelEndLess/Tabs/Rank/Season"));
         Assert.Equal("丧尸克星", Label(rows + "/RankItem/Name"));
         Assert.NotNull(GameObject.Find(rows + "/RankItem/Reward/16/Gift/1"));
-        // the own row: sent score, highlighted, with the prize of its rank
+        // the own row: sent score, highlighted, with the prize of its rank (2nd: above every score the other tests send)
         Transform mine = GameObject.Find("UI Root/PanelEndLess/Tabs/Rank/Mine").transform;
         Assert.Equal(UserAccount.Instance.UName, mine.Find("Name").GetComponent<UILabel>().text);
-        Assert.Equal("6000", mine.Find("Score").GetComponent<UILabel>().text);
+        Assert.Equal("10000", mine.Find("Score").GetComponent<UILabel>().text);
         Assert.True(mine.Find("Bg/2").gameObject.activeSelf);
-        Assert.Equal("100", mine.Find("Reward/1/GemSize").GetComponent<UILabel>().text);
+        Assert.Equal("200", mine.Find("Reward/1/GemSize").GetComponent<UILabel>().text);
 
         // a higher saved best is not sent again until a run clears the sent mark
         PlayerPrefs.SetInt("EndlessScore", 9000);
         InGame.Do("click UI Root/PanelEndLess/TabFloor");
         InGame.Do("click UI Root/PanelEndLess/TabRank");
         InGame.Do("wait 2");
-        Assert.Equal("6000", mine.Find("Score").GetComponent<UILabel>().text);
+        Assert.Equal("10000", mine.Find("Score").GetComponent<UILabel>().text);
 
         InGame.Do("click " + rows + "/RankItem/Reward/16/Gift");
         Assert.Equal("新手特惠", Label("UI Root/PanelDialog/Title"));

@@ -65,7 +65,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void AnUpgradeAbovethePlayerLevelIsRefusedAndSpendsNothing()
+    public void AnUpgradeAboveThePlayerLevelIsRefusedAndSpendsNothing()
     {
         StartLevel(6, 5);
         GameRunningData.SaveData<int>(Pref_Key.Player_Level.ToString(), 1);
@@ -93,16 +93,17 @@ public class ResultTests
     {
         StartLevel(3, 2);
         EngineHost.RunSeconds(1);
+        // the hero down, as when the revive gift is bought
         Character hero = BattleScene.Instance.hero;
-        hero.life = 1f;
+        hero.Dying = true;
+        hero.life = 0f;
         Character zombie = BattleScene.Instance.GetEnemies().First(enemy => enemy.IsZombie());
         zombie.transform.position = new Vector3(CameraManager.Instance.transform.localPosition.x, -0.7f, 0f);
         float life = zombie.life;
         InGame.Do("send BattleScene CallbackBuyRseurrectionSuccess");
-        System.Text.StringBuilder sb = new System.Text.StringBuilder();
-        for (int i = 0; i < 90; i++) { EngineHost.RunFrame(); foreach (DamageBody b in BattleScene.Instance.enemiesRoot.GetComponentsInChildren<DamageBody>()) sb.Append(b.transform.position + " "); sb.Append(" z=" + zombie.transform.position + " " + zombie.life + " cam=" + CameraManager.Instance.transform.localPosition + "\n"); }
-        System.IO.File.WriteAllText("/tmp/h9/dbg.txt", sb.ToString());
+        EngineHost.RunSeconds(3);
         Assert.True(zombie.Dying || zombie.life < life);
+        Assert.False(hero.Dying);
         Assert.Equal(hero.lifeMax, hero.life);
     }
 
