@@ -83,6 +83,7 @@ public class ActiveCenterUIControler : BaseWin
 
     private void activityCenterSuccess(string _param)
     {
+        ServerLogic.Instance.serviceActiveData = _param;
         activitys = JsonUtil.GetActiveCenterData(_param);
         for (int i = 0; i < activitys.Count; i++)
         {
