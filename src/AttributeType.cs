@@ -4,6 +4,5 @@
 public enum AttributeType
 {
     Normal = 1,
-    Biochemical = 2,
     Mechanical = 3,
 }

@@ -271,14 +271,6 @@ public class GameRunningData
     }
 
     /// <summary>
-    /// 困难关某关剩余次数；未记录时为 Util.HardLevelDefaultCount。
-    /// </summary>
-    public static int GetHardLevelCount(int _levelId)
-    {
-        return LoadData(HardLevelCountKey + _levelId, Util.HardLevelDefaultCount);
-    }
-
-    /// <summary>
     /// 设定困难关某关剩余次数。
     /// </summary>
     public static void SaveHardLevelCount(int _levelId, int _count)

@@ -39,16 +39,6 @@ public class GameUIControler : MonoBehaviour
     public float hudButtonTime = 0f;
 
     /// <summary>
-    /// 商店要显示的页：0 宝石，1 武器，2 碎片
-    /// </summary>
-    public int shopIndex = 0;
-
-    /// <summary>
-    /// 特殊关卡界面要显示的类型
-    /// </summary>
-    public int tjlIndex = 0;
-
-    /// <summary>
     /// 英雄界面要显示的类型：100 英雄，200 伙伴
     /// </summary>
     public int heroType = 100;
@@ -133,25 +123,21 @@ public class GameUIControler : MonoBehaviour
 
     public void InvokeOpenTJL(int _tjlIndex)
     {
-        tjlIndex = _tjlIndex;
         OpenFromMain(HudType.PanelTJL);
     }
 
     public void InvokeOpenShopGem()
     {
-        shopIndex = 0;
         OpenFromMain(HudType.PanelShop);
     }
 
     public void InvokeOpenShopWeapon()
     {
-        shopIndex = 1;
         OpenFromMain(HudType.PanelShop);
     }
 
     public void InvokeOpenShopFragment()
     {
-        shopIndex = 2;
         OpenFromMain(HudType.PanelShop);
     }
 }

@@ -5,13 +5,7 @@ using UnityEngine;
 /// </summary>
 public class HeroAnimShow : MonoBehaviour
 {
-    /// <summary>
-    /// 是否随机播放动作
-    /// </summary>
-    public bool autoRandom;
-
     public void Init(bool _autoRandom)
     {
-        autoRandom = _autoRandom;
     }
 }

@@ -6,12 +6,10 @@ using UnityEngine;
 public class LifeBar : MonoBehaviour
 {
     public LifeBar subsidiaryLifebar;
-    public int defenceType;
     public UILabel lifeText;
 
     public void Init(int _defenceType)
     {
-        defenceType = _defenceType;
     }
 
     public void SetLife(float _life, float _lifeMax)

@@ -6,11 +6,6 @@ using Broadcast;
 /// </summary>
 public class LoadingMaskPanel : BaseWin
 {
-    /// <summary>
-    /// 打开遮罩的原因："1" 支付，"2" 网络请求
-    /// </summary>
-    public string maskType = string.Empty;
-
     public override void OnEnable()
     {
         base.OnEnable();
@@ -27,7 +22,6 @@ public class LoadingMaskPanel : BaseWin
 
     public void Show(string _type)
     {
-        maskType = _type;
         Debug.Log("LoadingMask: " + _type);
     }
 

@@ -9,12 +9,8 @@ public class PanelGetHeroControler : BaseWin
     public UILabel fragmentCount;
     public UISlider uislider;
 
-    public HeroData mHeroData;
-
     public void InitUI(HeroData _heroData)
     {
-        mHeroData = _heroData;
-
         heroName.text = _heroData.Name;
 
         int fragment = FragmentUtils.GetHeroFragment(_heroData.Id);

@@ -9,12 +9,8 @@ public class PanelGetWeaponControler : BaseWin
     public UILabel fragmentCount;
     public UISlider uislider;
 
-    public WeaponData mWeaponData;
-
     public void InitUI(WeaponData _weaponData)
     {
-        mWeaponData = _weaponData;
-
         weaponName.text = _weaponData.Name;
 
         int fragment = FragmentUtils.GetWeaponFragment(_weaponData.Id);

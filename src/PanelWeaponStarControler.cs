@@ -9,12 +9,8 @@ public class PanelWeaponStarControler : MonoBehaviour
     public UILabel fragmentCount;
     public UISlider uislider;
 
-    public WeaponData mWeaponData;
-
     public void InitUpGradeStar_Weapon(WeaponData _weaponData)
     {
-        mWeaponData = _weaponData;
-
         int curMaxStarId = Util.GetCurMaxStarID(true, _weaponData.Id);
         currStar.SetChildActiveForStar(Util.GetWeaponHeroLevelID(curMaxStarId));
 

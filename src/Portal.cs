@@ -7,10 +7,7 @@ public class Portal : SceneObject
 {
     public int id;
 
-    protected GameObjectPool _pool;
-
     public void Init(GameObjectPool _pool)
     {
-        this._pool = _pool;
     }
 }

@@ -4,14 +4,13 @@ using Broadcast;
 /// <summary>
 /// 关卡分段：第 i 段在 cameraRangeX[i] 到 cameraRangeX[i+1] 之间，杀够 stageTargets[i] 个僵尸即清完。
 /// 主角只能走到已清完各段的下一段末尾；走进新的一段 currHeroStage 加一，1 秒后 spawnDelayTimeOut 为真才开始刷怪。
-/// 各段清完即完成。portalDistance 为传送门与屏幕左边的距离（只记下）。
+/// 各段清完即完成。
 /// 也可作主目标（"Stage" 关：消灭所有敌人），这时随分段目标完成。
 /// </summary>
 public class QuestObjective_Stage : QuestObjective
 {
     public int[] stageTargets;
     public int[] cameraRangeX;
-    public float portalDistance;
     public bool spawnDelayTimeOut = true;
     /// <summary>
     /// 已清完的段数，当前段已杀的数量
@@ -23,7 +22,6 @@ public class QuestObjective_Stage : QuestObjective
     {
         stageTargets = _stageTargets;
         cameraRangeX = _cameraRangeX;
-        portalDistance = _portalDistance;
         spawnDelayTimeOut = true;
     }
 

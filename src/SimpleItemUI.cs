@@ -9,11 +9,8 @@ public class SimpleItemUI : MonoBehaviour
     public UILabel itemName;
     public UILabel amount;
 
-    public SlotData slotData;
-
     public void Init(SlotData _slotData)
     {
-        slotData = _slotData;
 
         icon.SetChildActive(_slotData.Type.ToString());
 

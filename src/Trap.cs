@@ -7,13 +7,10 @@ public class Trap : SceneObject
 {
     public int id;
 
-    protected GameObjectPool _pool;
-
     float _cooldown;
 
     public void Init(GameObjectPool _pool)
     {
-        this._pool = _pool;
         _cooldown = 0f;
     }
 

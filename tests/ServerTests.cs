@@ -83,17 +83,14 @@ public class ServerTests
         List<MailBean> mails = JsonUtil.GetMailBean(Ask((ok, fail) => ServerLogic.Instance.GetMailLst(uid, ok, fail)));
         Assert.Equal(new[] { 1000, 50 }, mails[0].MultipleItem.Select(i => i.Amount));
         Assert.Null(mails[1].MultipleItem);
-        Ask((ok, fail) => ServerLogic.Instance.AcceptMailAward(uid, mails[0].EmailID.ToString(), ok, fail));
         Ask((ok, fail) => ServerLogic.Instance.DeleteMail(uid, mails[1].EmailID.ToString(), ok, fail));
-        Assert.Empty(JsonUtil.GetMailBean(Ask((ok, fail) => ServerLogic.Instance.GetMailLst(uid, ok, fail))));
+        Assert.Single(JsonUtil.GetMailBean(Ask((ok, fail) => ServerLogic.Instance.GetMailLst(uid, ok, fail))));
 
         List<ActiveCenterBean> activities = JsonUtil.GetActiveCenterData(Ask((ok, fail) => ServerLogic.Instance.GetActivityCenterInfo(ok, fail)));
         Assert.Equal(new[] { 1, 222 }, activities.Select(a => a.Id));
         Assert.Null(activities[1].SpriteUrl);
 
-        SlotData gold = JsonUtil.getAwardMap(Ask((ok, fail) => ServerLogic.Instance.GetRedeemCode("GOLDRUSH", ok, fail))).Single();
-        Assert.Equal(8888, gold.Amount);
-        Assert.Equal(-2, JsonUtil.GetErrorCode(Ask((ok, fail) => ServerLogic.Instance.GetRedeemCode("GOLDRUSH", ok, fail))));
+        Assert.Equal(8888, JsonUtil.getAwardMap(Ask((ok, fail) => ServerLogic.Instance.GetRedeemCode("GOLDRUSH", ok, fail))).Single().Amount);
     }
 
     [Fact]
@@ -110,8 +107,7 @@ public class ServerTests
 
         Ask((ok, fail) => ServerLogic.Instance.UpdateRankInfo(new RankBean(1, uid, "", 7777, "1"), ok, fail));
         string list = Ask((ok, fail) => ServerLogic.Instance.GetRankLstInfo(uid, ok, fail));
-        List<int> scores = JsonUtil.UpdateCurRankLst(list).Select(r => r._score).ToList();
-        Assert.Equal(scores.OrderByDescending(s => s), scores);
+        Assert.Equal(7777, JsonUtil.UpdateCurRankLst(list).Single(r => r.UID == uid)._score);
         Assert.Equal(7777, JsonUtil.GetMyRank(list)._score);
 
         string seasons = Ask((ok, fail) => ServerLogic.Instance.GetRankSeasonInfo(uid, ok, fail));

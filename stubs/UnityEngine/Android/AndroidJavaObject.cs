@@ -21,11 +21,6 @@ namespace UnityEngine
             return Convert<ReturnType>(AndroidDevice.Answer(m_ClassName, _methodName, _args));
         }
 
-        public void CallStatic(string _methodName, params object[] _args)
-        {
-            AndroidDevice.Answer(m_ClassName, _methodName, _args);
-        }
-
         public ReturnType CallStatic<ReturnType>(string _methodName, params object[] _args)
         {
             return Convert<ReturnType>(AndroidDevice.Answer(m_ClassName, _methodName, _args));

@@ -9,10 +9,5 @@ namespace UnityEngine
         {
             get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
-
-        public static void OpenURL(string _url)
-        {
-            Debug.Log("Application.OpenURL " + _url);
-        }
     }
 }

@@ -48,11 +48,6 @@ namespace UnityEngine
             return m_GameObject.GetComponentInParent<T>();
         }
 
-        public void SendMessage(string _methodName)
-        {
-            m_GameObject.SendMessage(_methodName, null);
-        }
-
         public void SendMessage(string _methodName, object _value)
         {
             m_GameObject.SendMessage(_methodName, _value);

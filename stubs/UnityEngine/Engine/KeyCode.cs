@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Escape = 27,
         I = 105,
         U = 117,
     }

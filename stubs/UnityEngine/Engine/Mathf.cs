@@ -13,11 +13,9 @@ namespace UnityEngine
         public static float Sin(float _f) { return (float)Math.Sin(_f); }
         public static float Cos(float _f) { return (float)Math.Cos(_f); }
         public static float Atan2(float _y, float _x) { return (float)Math.Atan2(_y, _x); }
-        public static float Min(float _a, float _b) { return _a < _b ? _a : _b; }
         public static int Min(int _a, int _b) { return _a < _b ? _a : _b; }
         public static float Max(float _a, float _b) { return _a > _b ? _a : _b; }
         public static int Max(int _a, int _b) { return _a > _b ? _a : _b; }
-        public static float Round(float _f) { return (float)Math.Round(_f, MidpointRounding.ToEven); }
 
         public static float Clamp(float _value, float _min, float _max)
         {

@@ -84,11 +84,6 @@ namespace UnityEngine
             EngineHost.AddInvoke(this, _methodName, _time);
         }
 
-        public void CancelInvoke()
-        {
-            EngineHost.CancelInvoke(this, null);
-        }
-
         public void CancelInvoke(string _methodName)
         {
             EngineHost.CancelInvoke(this, _methodName);

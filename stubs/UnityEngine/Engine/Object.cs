@@ -57,11 +57,6 @@ namespace UnityEngine
             return !(_a == _b);
         }
 
-        public static implicit operator bool(Object _o)
-        {
-            return IsAlive(_o);
-        }
-
         // ---- Destroy ----
 
         // at the end of the frame

@@ -3,11 +3,6 @@ namespace UnityEngine
 {
     public enum RigidbodyConstraints2D
     {
-        None = 0,
-        FreezePositionX = 1,
-        FreezePositionY = 2,
-        FreezePosition = 3,
         FreezeRotation = 4,
-        FreezeAll = 7,
     }
 }

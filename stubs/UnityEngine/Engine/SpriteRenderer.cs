@@ -1,9 +1,8 @@
-// Stand-in for the Unity engine: UnityEngine.SpriteRenderer (holds sprite and colour).
+// Stand-in for the Unity engine: UnityEngine.SpriteRenderer (holds its colour).
 namespace UnityEngine
 {
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 }

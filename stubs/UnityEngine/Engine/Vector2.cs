@@ -18,19 +18,8 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
-        public static Vector2 Lerp(Vector2 _a, Vector2 _b, float _t)
-        {
-            _t = Mathf.Clamp01(_t);
-            return new Vector2(_a.x + (_b.x - _a.x) * _t, _a.y + (_b.y - _a.y) * _t);
-        }
-
-        public static Vector2 operator +(Vector2 _a, Vector2 _b) { return new Vector2(_a.x + _b.x, _a.y + _b.y); }
-        public static Vector2 operator -(Vector2 _a, Vector2 _b) { return new Vector2(_a.x - _b.x, _a.y - _b.y); }
-        public static Vector2 operator *(Vector2 _a, float _d) { return new Vector2(_a.x * _d, _a.y * _d); }
-        public static Vector2 operator /(Vector2 _a, float _d) { return new Vector2(_a.x / _d, _a.y / _d); }
         public static bool operator ==(Vector2 _a, Vector2 _b) { return _a.x == _b.x && _a.y == _b.y; }
         public static bool operator !=(Vector2 _a, Vector2 _b) { return !(_a == _b); }
-        public static implicit operator Vector2(Vector3 _v) { return new Vector2(_v.x, _v.y); }
         public static implicit operator Vector3(Vector2 _v) { return new Vector3(_v.x, _v.y, 0f); }
 
         public override bool Equals(object _other)
