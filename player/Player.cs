@@ -13,7 +13,7 @@ public static class Player
         Console.OutputEncoding = Encoding.UTF8;
         SceneBuilders.Register();
         SceneManager.LoadScene(SceneName.MainMenu.ToString());
-        EngineHost.RunFrame();
+        EngineHost.RunSeconds(1);
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 战斗镜头：跟随（CameraFollower）、震屏、慢动作放大。
-/// 不绘制，震屏只记录时长、放大不做；慢动作改变时间缩放，到时恢复。
+/// 不绘制，震屏、放大不做；慢动作改变时间缩放，到时恢复。
 /// </summary>
 public class CameraManager : MonoBehaviour
 {
@@ -13,10 +13,6 @@ public class CameraManager : MonoBehaviour
     }
 
     public CameraFollower CameraFollower;
-
-    // 震屏
-    float _shakeDelay;
-    float _shakeTimeLeft;
 
     // 慢动作放大
     float _slowDelay;
@@ -29,12 +25,10 @@ public class CameraManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 延迟 _delay 秒后震动 _duration 秒，幅度 _amplitude，共 _times 次
+    /// 延迟 _delay 秒后震动 _duration 秒，幅度 _amplitude，共 _times 次（不绘制，不做）
     /// </summary>
     public void ShakeScreen(float _delay, float _duration, float _amplitude, int _times, bool _horizontal)
     {
-        _shakeDelay = _delay;
-        _shakeTimeLeft = _duration;
     }
 
     /// <summary>
@@ -53,15 +47,6 @@ public class CameraManager : MonoBehaviour
 
     void Update()
     {
-        if (_shakeDelay > 0f)
-        {
-            _shakeDelay -= Time.deltaTime;
-        }
-        else if (_shakeTimeLeft > 0f)
-        {
-            _shakeTimeLeft -= Time.deltaTime;
-        }
-
         if (_slowTimeLeft <= 0f)
         {
             return;

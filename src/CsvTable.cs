@@ -7,8 +7,8 @@ using UnityEngine;
 
 /// <summary>
 /// 一张CSV数据表：首行为字段名，其余每行一条记录；首列为主键（int或string，如HudCsv按HudType名）。
-/// 单元格按字段名通过反射写入行对象的公有字段或属性，支持int、long、float、bool、string、枚举与int[]（以逗号分隔）。
-/// 含逗号的单元格用双引号括起，引号内的两个双引号表示一个双引号。
+/// 单元格按字段名通过反射写入行对象的公有字段（int、float、string），空单元格为0。
+/// 含逗号的单元格用双引号括起。
 /// </summary>
 public class CsvTable<T> where T : new()
 {
@@ -28,12 +28,11 @@ public class CsvTable<T> where T : new()
             return;
         }
         List<string> header = rows[0];
-        MemberInfo[] members = new MemberInfo[header.Count];
+        FieldInfo[] members = new FieldInfo[header.Count];
         for (int i = 0; i < header.Count; i++)
         {
             string name = header[i].Trim();
-            members[i] = (MemberInfo)typeof(T).GetField(name, BindingFlags.Public | BindingFlags.Instance)
-                ?? typeof(T).GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+            members[i] = typeof(T).GetField(name, BindingFlags.Public | BindingFlags.Instance);
             if (members[i] == null && name.Length > 0)
             {
                 Debug.LogError("CsvTable<" + typeof(T).Name + ">: no member " + name);
@@ -45,29 +44,14 @@ public class CsvTable<T> where T : new()
             T obj = new T();
             for (int c = 0; c < members.Length && c < cells.Count; c++)
             {
-                if (members[c] == null)
+                if (members[c] != null)
                 {
-                    continue;
-                }
-                FieldInfo field = members[c] as FieldInfo;
-                if (field != null)
-                {
-                    field.SetValue(obj, ParseCell(cells[c], field.FieldType));
-                }
-                else
-                {
-                    PropertyInfo prop = (PropertyInfo)members[c];
-                    prop.SetValue(obj, ParseCell(cells[c], prop.PropertyType));
+                    members[c].SetValue(obj, ParseCell(cells[c], members[c].FieldType));
                 }
             }
-            Add(cells.Count > 0 ? cells[0].Trim() : string.Empty, obj);
+            Objects.Add(obj);
+            m_Keys[cells[0].Trim()] = obj;
         }
-    }
-
-    public void Add(string _key, T _obj)
-    {
-        Objects.Add(_obj);
-        m_Keys[_key] = _obj;
     }
 
     public T GetObject(int _key)
@@ -87,26 +71,14 @@ public class CsvTable<T> where T : new()
 
     private static object ParseCell(string _cell, Type _type)
     {
-        string s = _cell.Trim();
         if (_type == typeof(string))
         {
             return _cell;
         }
-        if (_type == typeof(int[]))
-        {
-            return s.Length == 0 ? new int[0] : Util.GetIntArrayFromString(s, ',');
-        }
+        string s = _cell.Trim();
         if (s.Length == 0)
         {
-            return _type.IsValueType ? Activator.CreateInstance(_type) : null;
-        }
-        if (_type.IsEnum)
-        {
-            return Enum.Parse(_type, s, true);
-        }
-        if (_type == typeof(bool))
-        {
-            return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
+            return Activator.CreateInstance(_type);
         }
         return Convert.ChangeType(s, _type, CultureInfo.InvariantCulture);
     }
@@ -117,47 +89,25 @@ public class CsvTable<T> where T : new()
     private static List<List<string>> ParseRows(string _text)
     {
         List<List<string>> rows = new List<List<string>>();
-        if (string.IsNullOrEmpty(_text))
-        {
-            return rows;
-        }
-        if (_text[0] == '\uFEFF')
-        {
-            _text = _text.Substring(1);
-        }
         List<string> row = new List<string>();
         StringBuilder cell = new StringBuilder();
         bool quoted = false;
         bool rowHasContent = false;
-        for (int i = 0; i < _text.Length; i++)
+        foreach (char ch in _text)
         {
-            char ch = _text[i];
+            if (ch == '"')
+            {
+                quoted = !quoted;
+                rowHasContent = true;
+                continue;
+            }
             if (quoted)
             {
-                if (ch == '"')
-                {
-                    if (i + 1 < _text.Length && _text[i + 1] == '"')
-                    {
-                        cell.Append('"');
-                        i++;
-                    }
-                    else
-                    {
-                        quoted = false;
-                    }
-                }
-                else
-                {
-                    cell.Append(ch);
-                }
+                cell.Append(ch);
                 continue;
             }
             switch (ch)
             {
-                case '"':
-                    quoted = true;
-                    rowHasContent = true;
-                    break;
                 case ',':
                     row.Add(cell.ToString());
                     cell.Length = 0;
@@ -168,7 +118,7 @@ public class CsvTable<T> where T : new()
                 case '\n':
                     row.Add(cell.ToString());
                     cell.Length = 0;
-                    if (rowHasContent || row[0].Length > 0)
+                    if (rowHasContent)
                     {
                         rows.Add(row);
                     }
@@ -182,7 +132,7 @@ public class CsvTable<T> where T : new()
             }
         }
         row.Add(cell.ToString());
-        if (rowHasContent || row[0].Length > 0)
+        if (rowHasContent)
         {
             rows.Add(row);
         }

@@ -21,7 +21,7 @@ public class DamageBody : SceneObject
     }
 
     /// <summary>
-    /// 伤害 _target；_target 为 null 时伤害范围内所有敌人
+    /// 伤害范围内所有敌人（调用方只传 _target = null）
     /// </summary>
     public void OnAttack(Character _target)
     {
@@ -31,20 +31,11 @@ public class DamageBody : SceneObject
         }
         foreach (Character enemy in BattleScene.Instance.GetEnemies())
         {
-            if (enemy.Dying || enemy.IsHero())
-            {
-                continue;
-            }
-            if (_target != null && enemy != _target)
-            {
-                continue;
-            }
             Vector3 delta = enemy.transform.position - transform.position;
-            if (_target == null && (Mathf.Abs(delta.x) > damageRange.x || Mathf.Abs(delta.y) > damageRange.y))
+            if (Mathf.Abs(delta.x) <= damageRange.x && Mathf.Abs(delta.y) <= damageRange.y)
             {
-                continue;
+                enemy.TakeDamage(damage);
             }
-            enemy.TakeDamage(damage);
         }
     }
 

@@ -160,15 +160,14 @@ public static class DataManager
     private static Dictionary<int, CsvTable<LevelSpawnerData>> m_LevelSpawners = new Dictionary<int, CsvTable<LevelSpawnerData>>();
 
     /// <summary>
-    /// 某关的刷怪表；没有该关的表时为空表。
+    /// 某关的刷怪表
     /// </summary>
     public static CsvTable<LevelSpawnerData> GetLevelSpawners(int _levelId)
     {
         CsvTable<LevelSpawnerData> table;
         if (!m_LevelSpawners.TryGetValue(_levelId, out table))
         {
-            TextAsset asset = Resources.Load<TextAsset>("Data/LevelSpawner/" + _levelId);
-            table = asset == null ? new CsvTable<LevelSpawnerData>() : new CsvTable<LevelSpawnerData>(asset.text);
+            table = LoadTable<LevelSpawnerData>("LevelSpawner/" + _levelId);
             m_LevelSpawners[_levelId] = table;
         }
         return table;

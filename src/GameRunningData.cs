@@ -5,7 +5,7 @@ using System.Text.Json;
 using UnityEngine;
 
 /// <summary>
-/// 玩家存档。整个对象以JSON存在一个键（Save()/Load()）；LoadData/SaveData 为单项存档（int、long、float、bool、string），
+/// 玩家存档。整个对象以JSON存在一个键（Save()/Load()）；LoadData/SaveData 为单项存档（int、bool，其余存为字符串），
 /// Load&lt;T&gt;/Save&lt;T&gt; 为以JSON存的单项（用 System.Text.Json，可读回以int为键的字典）。
 /// 新存档：已通关到0（教学关），下一关为1，困难关进度2000100；拥有并出战英雄1与其武器1。
 /// </summary>
@@ -185,17 +185,9 @@ public class GameRunningData
         {
             value = PlayerPrefs.GetInt(_key);
         }
-        else if (type == typeof(float))
-        {
-            value = PlayerPrefs.GetFloat(_key);
-        }
         else if (type == typeof(bool))
         {
             value = PlayerPrefs.GetInt(_key) != 0;
-        }
-        else if (type == typeof(string))
-        {
-            value = PlayerPrefs.GetString(_key);
         }
         else
         {
@@ -210,10 +202,6 @@ public class GameRunningData
         if (value is int)
         {
             PlayerPrefs.SetInt(_key, (int)value);
-        }
-        else if (value is float)
-        {
-            PlayerPrefs.SetFloat(_key, (float)value);
         }
         else if (value is bool)
         {

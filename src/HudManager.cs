@@ -66,11 +66,7 @@ public class HudManager : MonoBehaviour
         {
             GameObject go = Instantiate(prefab, transform) as GameObject;
             go.name = _hudType.ToString();
-            hud = go.GetComponent<HudBase>();
-            if (hud == null)
-            {
-                hud = go.AddComponent<HudBase>();
-            }
+            hud = go.AddComponent<HudBase>();
             hud.HudType = _hudType;
             hud.BaseWin = go.GetComponent<BaseWin>();
             hud.BaseWin.HudBase = hud;

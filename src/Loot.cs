@@ -23,8 +23,8 @@ public class Loot : SceneObject
 
     protected override void Update()
     {
-        Character hero = BattleScene.Instance != null ? BattleScene.Instance.hero : null;
-        if (hero != null && !hero.Dying && Mathf.Abs(hero.transform.position.x - transform.position.x) < 1f)
+        Character hero = BattleScene.Instance.hero;
+        if (!hero.Dying && Mathf.Abs(hero.transform.position.x - transform.position.x) < 1f)
         {
             Pick();
         }

@@ -47,7 +47,7 @@ public class MailUIControler : ServerBaseWin
     {
         if (string.IsNullOrEmpty(ServerLogic.Instance.serviceMailData))
         {
-            ServerLogic.Instance.GetMailLst(UserAccount.Instance.UID, mailLstSuccess, mailLstFail, false);
+            ServerLogic.Instance.GetMailLst(UserAccount.Instance.UID, mailLstSuccess, OnConnectFail, false);
         }
         else
         {
@@ -59,13 +59,6 @@ public class MailUIControler : ServerBaseWin
     {
         ServerLogic.Instance.serviceMailData = _param;
         ShowMails(_param);
-    }
-
-    private void mailLstFail(string _err)
-    {
-        Debug.LogError(_err);
-        DialogUIControl dialog = HudManager.Instance.OpenHud(HudType.PanelDialog).BaseWin as DialogUIControl;
-        dialog.ShowConnectFail(GlobalText.ConnectFail, CloseOwn);
     }
 
     private void ShowMails(string _mailJson)

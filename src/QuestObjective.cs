@@ -1,4 +1,5 @@
 using UnityEngine;
+using Broadcast;
 
 /// <summary>
 /// 任务目标基类。子类名为 "QuestObjective_" + LevelData.QuestObjectiveType。
@@ -22,6 +23,23 @@ public class QuestObjective : MonoBehaviour
     {
         target = _target;
         targetParam = (int)_param;
+    }
+
+    void OnEnable()
+    {
+        BroadcastMsg.Instance.AddListener<Character>(MSG_HUD.CHARACTER_DIE.ToString(), OnCharacterDie);
+    }
+
+    void OnDisable()
+    {
+        BroadcastMsg.Instance.ReleaseListener<Character>(MSG_HUD.CHARACTER_DIE.ToString(), OnCharacterDie);
+    }
+
+    /// <summary>
+    /// 有角色死亡（击杀计数的目标重写它）
+    /// </summary>
+    protected virtual void OnCharacterDie(Character _character)
+    {
     }
 
     protected virtual void Update()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Broadcast;
 
 /// <summary>
 /// 无尽模式：没有完成条件（主角倒下才结束），记录已爬的层数 currStage 和分数 score。
@@ -12,17 +11,7 @@ public class QuestObjective_EndLess : QuestObjective
     public int currStage;
     public int score;
 
-    void OnEnable()
-    {
-        BroadcastMsg.Instance.AddListener<Character>(MSG_HUD.CHARACTER_DIE.ToString(), OnCharacterDie);
-    }
-
-    void OnDisable()
-    {
-        BroadcastMsg.Instance.ReleaseListener<Character>(MSG_HUD.CHARACTER_DIE.ToString(), OnCharacterDie);
-    }
-
-    void OnCharacterDie(Character _character)
+    protected override void OnCharacterDie(Character _character)
     {
         if (_character.IsZombie() && !BattleScene.Instance.isComplete)
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Broadcast;
 
 /// <summary>
 /// 关卡分段：第 i 段在 cameraRangeX[i] 到 cameraRangeX[i+1] 之间，杀够 stageTargets[i] 个僵尸即清完。
@@ -22,20 +21,9 @@ public class QuestObjective_Stage : QuestObjective
     {
         stageTargets = _stageTargets;
         cameraRangeX = _cameraRangeX;
-        spawnDelayTimeOut = true;
     }
 
-    void OnEnable()
-    {
-        BroadcastMsg.Instance.AddListener<Character>(MSG_HUD.CHARACTER_DIE.ToString(), OnCharacterDie);
-    }
-
-    void OnDisable()
-    {
-        BroadcastMsg.Instance.ReleaseListener<Character>(MSG_HUD.CHARACTER_DIE.ToString(), OnCharacterDie);
-    }
-
-    void OnCharacterDie(Character _character)
+    protected override void OnCharacterDie(Character _character)
     {
         if (stageTargets == null || isFinished || !_character.IsZombie())
         {

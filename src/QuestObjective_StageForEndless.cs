@@ -11,7 +11,6 @@ public class QuestObjective_StageForEndless : QuestObjective_Stage
     public override void Init(int[] _stageTargets, int[] _cameraRangeX, float _portalDistance)
     {
         base.Init(_stageTargets, _cameraRangeX, _portalDistance);
-        levelData = BattleScene.Instance.levelData;
         StartFloor();
     }
 

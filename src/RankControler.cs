@@ -36,18 +36,18 @@ public class RankControler : ServerBaseWin
         {
             int level = GameRunningData.LoadData(Pref_Key.Player_Level.ToString(), 1);
             RankBean bean = new RankBean(level, UserAccount.Instance.UID, UserAccount.Instance.UName, score, GameRunningData.LoadData(Pref_Key.EndlessOther.ToString(), string.Empty));
-            ServerLogic.Instance.UpdateRankInfo(bean, OnUpdateRank, OnFail);
+            ServerLogic.Instance.UpdateRankInfo(bean, OnUpdateRank, OnConnectFail);
         }
         else
         {
-            ServerLogic.Instance.GetRankSeasonInfo(UserAccount.Instance.UID, OnSeasonInfo, OnFail);
+            ServerLogic.Instance.GetRankSeasonInfo(UserAccount.Instance.UID, OnSeasonInfo, OnConnectFail);
         }
     }
 
     private void OnUpdateRank(string _param)
     {
         ServerLogic.Instance.serviceUpdateRankData = _param;
-        ServerLogic.Instance.GetRankSeasonInfo(UserAccount.Instance.UID, OnSeasonInfo, OnFail);
+        ServerLogic.Instance.GetRankSeasonInfo(UserAccount.Instance.UID, OnSeasonInfo, OnConnectFail);
     }
 
     private void OnSeasonInfo(string _param)
@@ -55,7 +55,7 @@ public class RankControler : ServerBaseWin
         RankSeasonInfo info = JsonUtil.getSeasonInfo(_param);
         if (info == null)
         {
-            OnFail(_param);
+            OnConnectFail(_param);
             return;
         }
         season.text = string.Format(SeasonText, info.SeasonID, info.StartTime, info.EndTime);
@@ -68,13 +68,6 @@ public class RankControler : ServerBaseWin
             t.GetComponent<RankItem>().InitData(info.Ranklist[i]);
         }
         myRankItem.InitData(info.myRank);
-    }
-
-    private void OnFail(string _err)
-    {
-        Debug.LogError(_err);
-        DialogUIControl dialog = HudManager.Instance.OpenHud(HudType.PanelDialog, false, HudType.None, true).BaseWin as DialogUIControl;
-        dialog.ShowConnectFail(GlobalText.ConnectFail, CloseOwn);
     }
 
     /// <summary>

@@ -52,7 +52,10 @@ public class ServerBaseWin : BaseWin
         RegistSuccess();
     }
 
-    private void OnConnectFail(string _err)
+    /// <summary>
+    /// 连不上服务器：提示，确定后关闭本界面
+    /// </summary>
+    protected void OnConnectFail(string _err)
     {
         Debug.LogError(_err);
         DialogUIControl dialog = HudManager.Instance.OpenHud(HudType.PanelDialog).BaseWin as DialogUIControl;

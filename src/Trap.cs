@@ -17,7 +17,7 @@ public class Trap : SceneObject
     protected override void Update()
     {
         BattleScene scene = BattleScene.Instance;
-        if (scene == null || scene.isComplete || scene.hero.Dying)
+        if (scene.isComplete || scene.hero.Dying)
         {
             return;
         }

@@ -17,10 +17,6 @@ public class WeaponControler
             }
             return m_pIns;
         }
-        set
-        {
-            m_pIns = value;
-        }
     }
 
     #region 获取显示

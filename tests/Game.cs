@@ -26,6 +26,7 @@ public static class Game
         while (!server.StandardOutput.ReadLine().Contains("listening"))
         {
         }
+        server.StandardOutput.ReadToEndAsync();
         return "http://127.0.0.1:" + port;
     }
 

@@ -15,7 +15,6 @@ public static class InGame
         Environment.SetEnvironmentVariable("GAME_SERVER", Game.ServerUrl);
         Environment.SetEnvironmentVariable("PLAYERPREFS", null);
         EngineHost.Reset();
-        PlayerPrefs.DeleteAll();
         foreach (Type type in GameAssembly.GetTypes())
         {
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

@@ -18,10 +18,6 @@ public static class Program
 {
     private const string TimeFormat = "yyyy-MM-dd HH:mm:ss";
 
-    // 1x1 PNG served for any picture that files/ does not hold
-    private static readonly byte[] PlaceholderPng = Convert.FromBase64String(
-        "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
-
     private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions
     {
         Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping
@@ -457,10 +453,6 @@ public static class Program
         if (_file.Length > 0 && File.Exists(path))
         {
             return new Reply { Body = File.ReadAllBytes(path), ContentType = "application/octet-stream" };
-        }
-        if (_file.EndsWith(".png", StringComparison.OrdinalIgnoreCase))
-        {
-            return new Reply { Body = PlaceholderPng, ContentType = "image/png" };
         }
         Reply notFound = Error(-404);
         notFound.Status = 404;

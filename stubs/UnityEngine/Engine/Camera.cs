@@ -6,42 +6,23 @@ namespace UnityEngine
         private const int pixelWidth = 1280;
         private const int pixelHeight = 720;
         private const float orthographicSize = 5f;
-        public int cullingMask = -1;
 
-        // every enabled camera on a live object
-        public static Camera[] allCameras
+        // the first enabled camera on a live object (no object is tagged here)
+        public static Camera main
         {
             get
             {
-                System.Collections.Generic.List<Camera> list = new System.Collections.Generic.List<Camera>();
                 foreach (GameObject root in EngineHost.Roots)
                 {
                     foreach (Camera c in root.GetComponentsInChildren<Camera>())
                     {
                         if (c.enabled)
                         {
-                            list.Add(c);
+                            return c;
                         }
                     }
                 }
-                return list.ToArray();
-            }
-        }
-
-        // the first enabled live camera tagged MainCamera, else the first enabled live camera
-        public static Camera main
-        {
-            get
-            {
-                Camera[] all = allCameras;
-                foreach (Camera c in all)
-                {
-                    if (c.gameObject.tag == "MainCamera")
-                    {
-                        return c;
-                    }
-                }
-                return all.Length > 0 ? all[0] : null;
+                return null;
             }
         }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
         private Transform m_Transform;
 
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object")
         {
@@ -23,14 +22,6 @@ namespace UnityEngine
 
         public GameObject(string _name) : this(_name, true)
         {
-        }
-
-        public GameObject(string _name, params Type[] _components) : this(_name, true)
-        {
-            foreach (Type t in _components)
-            {
-                AddComponent(t);
-            }
         }
 
         internal GameObject(string _name, bool _register)
@@ -207,17 +198,12 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return GetComponentInChildren<T>(false);
+            return (T)(object)GetComponentInChildren(typeof(T));
         }
 
-        public T GetComponentInChildren<T>(bool _includeInactive)
+        private Component GetComponentInChildren(Type _type)
         {
-            return (T)(object)GetComponentInChildren(typeof(T), _includeInactive);
-        }
-
-        private Component GetComponentInChildren(Type _type, bool _includeInactive)
-        {
-            if (!_includeInactive && !activeInHierarchy)
+            if (!activeInHierarchy)
             {
                 return null;
             }
@@ -228,7 +214,7 @@ namespace UnityEngine
             }
             foreach (Transform child in m_Transform.m_Children)
             {
-                c = child.gameObject.GetComponentInChildren(_type, _includeInactive);
+                c = child.gameObject.GetComponentInChildren(_type);
                 if (c != null)
                 {
                     return c;
@@ -239,26 +225,21 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool _includeInactive)
-        {
             List<T> list = new List<T>();
-            CollectInChildren(this, _includeInactive, list);
+            CollectInChildren(this, list);
             return list.ToArray();
         }
 
-        private static void CollectInChildren<T>(GameObject _go, bool _includeInactive, List<T> _list)
+        private static void CollectInChildren<T>(GameObject _go, List<T> _list)
         {
-            if (!_includeInactive && !_go.activeInHierarchy)
+            if (!_go.activeInHierarchy)
             {
                 return;
             }
             _list.AddRange(_go.GetComponents<T>());
             foreach (Transform child in _go.m_Transform.m_Children)
             {
-                CollectInChildren(child.gameObject, _includeInactive, _list);
+                CollectInChildren(child.gameObject, _list);
             }
         }
 

@@ -135,7 +135,6 @@ namespace UnityEngine
             GameObject go = new GameObject(_src.name, false);
             go.m_ActiveSelf = _src.m_ActiveSelf;
             go.layer = _src.layer;
-            go.tag = _src.tag;
             _map[_src] = go;
             _map[_src.transform] = go.transform;
             go.transform.CopyLocal(_src.transform);

@@ -11,7 +11,6 @@ namespace UnityEngine
         private class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -54,7 +53,7 @@ namespace UnityEngine
 
         public static bool HasKey(string _key)
         {
-            return Data.ints.ContainsKey(_key) || Data.floats.ContainsKey(_key) || Data.strings.ContainsKey(_key);
+            return Data.ints.ContainsKey(_key) || Data.strings.ContainsKey(_key);
         }
 
         public static void DeleteAll()
@@ -74,13 +73,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static void SetFloat(string _key, float _value)
-        {
-            DeleteKeyQuiet(_key);
-            Data.floats[_key] = _value;
-            Save();
-        }
-
         public static void SetString(string _key, string _value)
         {
             DeleteKeyQuiet(_key);
@@ -91,7 +83,6 @@ namespace UnityEngine
         private static void DeleteKeyQuiet(string _key)
         {
             Data.ints.Remove(_key);
-            Data.floats.Remove(_key);
             Data.strings.Remove(_key);
         }
 
@@ -104,12 +95,6 @@ namespace UnityEngine
         {
             int v;
             return Data.ints.TryGetValue(_key, out v) ? v : _defaultValue;
-        }
-
-        public static float GetFloat(string _key)
-        {
-            float v;
-            return Data.floats.TryGetValue(_key, out v) ? v : 0f;
         }
 
         public static string GetString(string _key)

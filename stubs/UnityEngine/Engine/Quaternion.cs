@@ -29,14 +29,9 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
 
-        internal static Quaternion Euler(float _x, float _y, float _z)
-        {
-            return AngleAxis(_y, Vector3.up) * AngleAxis(_x, Vector3.right) * AngleAxis(_z, Vector3.forward);
-        }
-
         internal static Quaternion Euler(Vector3 _euler)
         {
-            return Euler(_euler.x, _euler.y, _euler.z);
+            return AngleAxis(_euler.y, Vector3.up) * AngleAxis(_euler.x, Vector3.right) * AngleAxis(_euler.z, Vector3.forward);
         }
 
         internal static Quaternion Inverse(Quaternion _q)
@@ -89,31 +84,6 @@ namespace UnityEngine
         {
             Quaternion p = _q * new Quaternion(_v.x, _v.y, _v.z, 0f) * Inverse(_q);
             return new Vector3(p.x, p.y, p.z);
-        }
-
-        public static bool operator ==(Quaternion _a, Quaternion _b)
-        {
-            return Math.Abs(_a.x * _b.x + _a.y * _b.y + _a.z * _b.z + _a.w * _b.w) > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion _a, Quaternion _b)
-        {
-            return !(_a == _b);
-        }
-
-        public override bool Equals(object _other)
-        {
-            return _other is Quaternion && this == (Quaternion)_other;
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly string[] s_TextExtensions = { ".csv", ".txt", ".json", ".bytes", ".xml" };
+        private static readonly string[] s_TextExtensions = { ".csv", ".txt", ".json" };
         // "path/without/extension" (lower case) -> files
         private static Dictionary<string, List<string>> s_Files;
         private static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
@@ -22,16 +22,15 @@ namespace UnityEngine
             return Load(_path, typeof(T)) as T;
         }
 
-        public static Object Load(string _path, Type _type)
+        private static Object Load(string _path, Type _type)
         {
             string key = _path.Replace('\\', '/').Trim('/').ToLowerInvariant();
-            bool wantsPrefab = _type == typeof(Object) || _type == typeof(GameObject) || typeof(Component).IsAssignableFrom(_type);
-            if (wantsPrefab)
+            if (_type == typeof(Object) || _type == typeof(GameObject))
             {
                 GameObject prefab = LoadPrefab(key);
                 if (prefab != null)
                 {
-                    return typeof(Component).IsAssignableFrom(_type) ? prefab.GetComponent(_type) : prefab;
+                    return prefab;
                 }
             }
             if (_type == typeof(Object) || _type == typeof(TextAsset))

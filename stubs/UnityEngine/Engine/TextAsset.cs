@@ -21,10 +21,5 @@ namespace UnityEngine
                 return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
             }
         }
-
-        public override string ToString()
-        {
-            return text;
-        }
     }
 }

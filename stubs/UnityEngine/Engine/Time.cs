@@ -5,9 +5,8 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        internal static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
+        public static float realtimeSinceStartup { get; private set; }
         internal static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
@@ -15,7 +14,7 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = _frameTime;
-            unscaledTime += _frameTime;
+            realtimeSinceStartup += _frameTime;
             deltaTime = _frameTime * timeScale;
             time += deltaTime;
         }
@@ -24,7 +23,7 @@ namespace UnityEngine
         {
             time = 0f;
             deltaTime = 0f;
-            unscaledTime = 0f;
+            realtimeSinceStartup = 0f;
             unscaledDeltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;

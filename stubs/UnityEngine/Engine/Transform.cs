@@ -24,10 +24,11 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value, true); }
+            set { SetParent(value); }
         }
 
-        private void SetParent(Transform _parent, bool _worldPositionStays)
+        // the world position, rotation and scale stay
+        private void SetParent(Transform _parent)
         {
             if (_parent == m_Parent)
             {
@@ -47,13 +48,10 @@ namespace UnityEngine
             {
                 EngineHost.AddRoot(go);
             }
-            if (_worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-                Vector3 ps = _parent == null ? Vector3.one : _parent.lossyScale;
-                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-            }
+            position = pos;
+            rotation = rot;
+            Vector3 ps = _parent == null ? Vector3.one : _parent.lossyScale;
+            localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             bool isLive = go.IsLive;
             if (!wasLive && isLive)
             {

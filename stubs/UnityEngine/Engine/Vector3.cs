@@ -31,7 +31,6 @@ namespace UnityEngine
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-        internal float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
         internal Vector3 normalized
         {
@@ -49,22 +48,5 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 _a) { return new Vector3(-_a.x, -_a.y, -_a.z); }
         public static Vector3 operator *(Vector3 _a, float _d) { return new Vector3(_a.x * _d, _a.y * _d, _a.z * _d); }
         public static Vector3 operator /(Vector3 _a, float _d) { return new Vector3(_a.x / _d, _a.y / _d, _a.z / _d); }
-        public static bool operator ==(Vector3 _a, Vector3 _b) { return (_a - _b).sqrMagnitude < 1E-10f; }
-        public static bool operator !=(Vector3 _a, Vector3 _b) { return !(_a == _b); }
-
-        public override bool Equals(object _other)
-        {
-            return _other is Vector3 && this == (Vector3)_other;
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
-        }
     }
 }

@@ -24,11 +24,5 @@ namespace UnityEngine
             _t = Mathf.Clamp01(_t);
             return new Vector4(_a.x + (_b.x - _a.x) * _t, _a.y + (_b.y - _a.y) * _t, _a.z + (_b.z - _a.z) * _t, _a.w + (_b.w - _a.w) * _t);
         }
-
-
-        public override string ToString()
-        {
-            return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-        }
     }
 }

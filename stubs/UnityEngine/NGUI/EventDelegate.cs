@@ -27,7 +27,7 @@ public class EventDelegate
     }
 
     /// <summary>
-    /// Runs the callback, or the target's method of that name (any visibility, no parameters).
+    /// Runs the callback, or the target's method of that name (any visibility, as a message is sent).
     /// False when there is nothing to run (no callback, target gone or method missing).
     /// </summary>
     public bool Execute()
@@ -41,16 +41,11 @@ public class EventDelegate
         {
             return false;
         }
-        for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
+        MethodInfo method = EngineHost.FindMethod(mTarget.GetType(), mMethodName, false);
+        if (method != null)
         {
-            MethodInfo method = t.GetMethod(mMethodName,
-                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-                null, System.Type.EmptyTypes, null);
-            if (method != null)
-            {
-                method.Invoke(mTarget, null);
-                return true;
-            }
+            EngineHost.CallMessage(mTarget, method, null);
+            return true;
         }
         Debug.LogWarning("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName + "()");
         return false;

@@ -17,23 +17,10 @@ public static class NGUITools
     }
 
     /// <summary>
-    /// A camera that draws the given layer (the main camera first), or null if none does.
+    /// A camera that draws the given layer: here every camera draws every layer, so the main camera.
     /// </summary>
     public static Camera FindCameraForLayer(int _layer)
     {
-        int layerMask = 1 << _layer;
-        Camera cam = Camera.main;
-        if (cam != null && (cam.cullingMask & layerMask) != 0)
-        {
-            return cam;
-        }
-        foreach (Camera c in Camera.allCameras)
-        {
-            if (c != null && (c.cullingMask & layerMask) != 0)
-            {
-                return c;
-            }
-        }
-        return null;
+        return Camera.main;
     }
 }

@@ -1,22 +1,14 @@
-// Stand-in for NGUI's UIScrollView: a panel that scrolls along its movement. No dragging is simulated.
+// Stand-in for NGUI's UIScrollView: a panel that scrolls sideways (NGUI's default movement; no view
+// sets another). No dragging is simulated.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement
-    {
-        Horizontal,
-        Vertical,
-        Unrestricted,
-    }
-
-    public Movement movement = Movement.Horizontal;
-
     public bool canMoveHorizontally
     {
         get
         {
-            return movement == Movement.Horizontal || movement == Movement.Unrestricted;
+            return true;
         }
     }
 
@@ -24,7 +16,7 @@ public class UIScrollView : MonoBehaviour
     {
         get
         {
-            return movement == Movement.Vertical || movement == Movement.Unrestricted;
+            return false;
         }
     }
 }
