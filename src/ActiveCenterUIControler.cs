@@ -85,6 +85,7 @@ public class ActiveCenterUIControler : BaseWin
     {
         ServerLogic.Instance.serviceActiveData = _param;
         activitys = JsonUtil.GetActiveCenterData(_param);
+        activityRoot.DestroyAllChild();
         for (int i = 0; i < activitys.Count; i++)
         {
             Transform trans = PoolManager.Instance.BorrowResource(PoolManager.ActivityScrollViewFilePath).transform;

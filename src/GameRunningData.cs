@@ -259,6 +259,17 @@ public class GameRunningData
     }
 
     /// <summary>
+    /// 每日刷新：各类型特殊关卡（0~9）的次数恢复为默认次数。
+    /// </summary>
+    public static void ResetTJLTypeCount()
+    {
+        for (int type = 0; type <= 9; type++)
+        {
+            SaveData(TJLTypeCountKey + type, Util.GetTJLTypeDefaultCount(type));
+        }
+    }
+
+    /// <summary>
     /// 设定困难关某关剩余次数。
     /// </summary>
     public static void SaveHardLevelCount(int _levelId, int _count)

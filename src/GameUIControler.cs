@@ -46,11 +46,12 @@ public class GameUIControler : MonoBehaviour
     void Awake()
     {
         m_pIns = this;
+        TimeManager.SetTimeScale(1f);
         RefreshEveryDay();
     }
 
     /// <summary>
-    /// 每天第一次进主城：清签到记录，转盘 5 次，登录天数加一，清每日任务
+    /// 每天第一次进主城：清签到记录，转盘 5 次，登录天数加一，清每日任务，特殊关卡次数恢复
     /// </summary>
     private void RefreshEveryDay()
     {
@@ -60,6 +61,7 @@ public class GameUIControler : MonoBehaviour
             GameRunningData.SaveData(Pref_Key.BigWheelTimes.ToString(), 5);
             GameRunningData.SaveData(Pref_Key.LoginDay.ToString(), GameRunningData.LoadData(Pref_Key.LoginDay.ToString(), 0) + 1);
             MedalControler.ClearDailyTask();
+            GameRunningData.ResetTJLTypeCount();
         }
     }
 

@@ -71,11 +71,14 @@ public class DailyTests
 
         // the same day again: nothing is reset
         PlayerPrefs.SetInt("BigWheelTimes", 2);
+        PlayerPrefs.SetInt("TJLTypeCount1", 0);
+        PlayerPrefs.SetInt("TJLTypeCount8", 0);
         GameRunningData.Instance.ReceivedDaily.Add(103);
         GameRunningData.Save<Dictionary<int, bool>>("DailyAward_HasReceived", new Dictionary<int, bool> { { 0, true } });
         SceneManager.LoadScene(SceneName.Level.ToString());
         EngineHost.RunSeconds(1);
         Assert.Equal(2, PlayerPrefs.GetInt("BigWheelTimes"));
+        Assert.Equal(0, GameRunningData.GetTJLTypeCount(8));
 
         // the last refresh a day back: a new day
         long last = long.Parse(PlayerPrefs.GetString("RefreshEveryDay"));
@@ -84,6 +87,9 @@ public class DailyTests
         EngineHost.RunSeconds(1);
         Assert.Equal(5, PlayerPrefs.GetInt("BigWheelTimes"));
         Assert.Equal(2, PlayerPrefs.GetInt("LoginDay"));
+        // the special levels' tries are back: 3 for the gold level (type 1) and endless (8)
+        Assert.Equal(3, GameRunningData.GetTJLTypeCount(1));
+        Assert.Equal(3, GameRunningData.GetTJLTypeCount(8));
         Assert.Empty(GameRunningData.Instance.ReceivedDaily);
         Assert.Empty(GameRunningData.Load<Dictionary<int, bool>>("DailyAward_HasReceived"));
     }

@@ -53,6 +53,26 @@ public class WheelMailActivityTests
     }
 
     [Fact]
+    public void AfterABattleTheWheelStillTurnsAndShowsItsPrize()
+    {
+        InGame.Begin(() => PlayerPrefs.SetString("GameRunningData", "{\"CurrLevel\":5,\"isGuide\":false}"));
+        InGame.Do("click UI Root/Level_PanelMain/Map");
+        InGame.Do("wait 1");
+        InGame.Do("click UI Root/PanelMap/Normal/1/1");
+        InGame.Do("click UI Root/PanelMap/StartView/Start");
+        InGame.Do("wait 1");
+        BattleScene.Instance.quest.objectives.isFinished = true;
+        InGame.Do("wait 12");
+        InGame.Do("click UI Root/PanelBattleStats/Continue");
+        InGame.Do("wait 2");
+        InGame.Do("click UI Root/Level_PanelMain/Wheel");
+        InGame.Do("wait 1");
+        InGame.Do("click UI Root/PanelBig_Wheel/Wheel/Start");
+        InGame.Do("wait 8");
+        Assert.NotNull(GameObject.Find("UI Root/PanelDialog/Content"));
+    }
+
+    [Fact]
     public void AcceptingAMailWithTwoAttachmentsGrantsBoth()
     {
         string account = Server("account_system.php?opc=101&u_name=mailtest&u_icon=1");
@@ -91,5 +111,20 @@ public class WheelMailActivityTests
         Assert.Equal(GlobalText.BigWheelNotOpened, Label("UI Root/PanelSimpleDialog/Text"));
         Assert.NotNull(GameObject.Find("UI Root/PanelActiveCenter"));
         Assert.Null(HudManager.Instance.GetHud(HudType.PanelBig_Wheel));
+    }
+
+    [Fact]
+    public void TheActivityCenterMarksTheCenteredPageAndShowsEachPageOnceWhenReopened()
+    {
+        InGame.Begin();
+        InGame.Do("click UI Root/Level_PanelMain/HuoDong");
+        InGame.Do("wait 1");
+        Assert.NotNull(GameObject.Find("UI Root/PanelActiveCenter/Tips/0"));
+        Assert.Null(GameObject.Find("UI Root/PanelActiveCenter/Tips/1"));
+        InGame.Do("click UI Root/PanelActiveCenter/Close");
+        InGame.Do("click UI Root/Level_PanelMain/HuoDong");
+        InGame.Do("wait 1");
+        // two activities and the page after them
+        Assert.Equal(3, GameObject.Find("UI Root/PanelActiveCenter/Scroll/Root").transform.childCount);
     }
 }
