@@ -138,9 +138,9 @@ public class ActiveCenterUIControler : BaseWin
 
     void LeftRightRefresh()
     {
-        // The right arrow shows only on pages 0 and 1, whatever the page count. An x scale of -1
-        // mirrors the left arrow sprite, and a scale of zero hides it.
-        rightButton.localScale = currZoneID < (2) ? new Vector3(-1, 1, 1) : Vector3.zero;
+        // The right arrow shows up to the page before the last (the one after the activities). An x
+        // scale of -1 mirrors the left arrow sprite, and a scale of zero hides it.
+        rightButton.localScale = currZoneID < activitys.Count ? new Vector3(-1, 1, 1) : Vector3.zero;
         leftButton.localScale = currZoneID > 0 ? Vector3.one : Vector3.zero;
     }
 

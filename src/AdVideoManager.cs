@@ -121,6 +121,7 @@ public class AdVideoManager : MonoBehaviour
         this.currNum = 0;
         this.laterNum = 0;
         this.laterEnable = false;
+        this.firstEnable = false;
         this.OnGetServerControlInfoSuccess();
         if (this.RewardedVideoTimes <= 0 && this.firstEnable)
         {

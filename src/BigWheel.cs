@@ -148,7 +148,7 @@ public class BigWheel : MonoBehaviour
 
     public void StopScroll()
     {
-        if (GameRunningData.Instance.soundVolume > (0.5f))
+        if (GameRunningData.Instance.soundVolume >= (0.5f))
             audioSource.Stop();
         // An out-of-range result stops the wheel without a prize dialog.
         if (Result < 0 || Result >= m_SlotData.Count) return;

@@ -51,20 +51,17 @@ public class BigWheelUIControler : ServerBaseWin
 
     private void initPKinfoSuccess(string _pkJson)
     {
-        // The reply is cached before it is checked.
-        ServerLogic.Instance.serviceBigWheelData = _pkJson;
         List<SlotData> slots = JsonUtil.GetSlotData(_pkJson);
-        // The wheel layout needs exactly 12 slots of 30 degrees each.
+        // The wheel layout needs exactly 12 slots of 30 degrees each; only such a reply is cached.
         if (null != slots && 12 == slots.Count)
         {
+            ServerLogic.Instance.serviceBigWheelData = _pkJson;
             mainSlot.InitUI(slots);
             Util.OpenGuide(105);
         }
         else
         {
             initPKinfoFail("解析失败");
-            DialogUIControl dialog = HudManager.Instance.OpenHud(HudType.PanelDialog).BaseWin as DialogUIControl;
-            dialog.ShowConnectFail(GlobalText.ConnectFail, CloseOwn);
         }
     }
 

@@ -386,8 +386,7 @@ public class CharacterSpawner : MonoBehaviour
         if (portal != null)
         {
             portal.id = data.ZombieId;
-            // Portals always return to the shared pool, even when Capacity is set.
-            portal.Init(PoolManager.Instance._resourcePool[data.PrefabPath]);
+            portal.Init(data.Capacity > 0 ? _pool : PoolManager.Instance._resourcePool[data.PrefabPath]);
             return true;
         }
         DirectionArror da = newObj.GetComponent<DirectionArror>();

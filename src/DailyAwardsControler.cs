@@ -141,7 +141,7 @@ public class DailyAwardsControler
             CollectInfoManager.GetSilverAwardSuccess(data.Id.ToString());
         }
 
-        Dictionary<int,bool> hasReceiveList = GameRunningData.Load<Dictionary<int,bool>>(Pref_Key.DailyAward_HasReceived.ToString(),null);
+        Dictionary<int,bool> hasReceiveList = GameRunningData.Load<Dictionary<int,bool>>(Pref_Key.DailyAward_HasReceived.ToString(),null) ?? new Dictionary<int,bool>();
         hasReceiveList[currVIPID] = true;
         GameRunningData.Save<Dictionary<int,bool>>(Pref_Key.DailyAward_HasReceived.ToString(), hasReceiveList);
 

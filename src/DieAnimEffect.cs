@@ -37,6 +37,7 @@ public class DieAnimEffect : MonoBehaviour {
 
     void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.U))
         {
             PlayTest2(null);
@@ -45,6 +46,7 @@ public class DieAnimEffect : MonoBehaviour {
         {
             PlayEnd();
         }
+#endif
 
         if (_play)
         {

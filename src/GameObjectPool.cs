@@ -80,10 +80,9 @@ public class GameObjectPool
 	{
 		foreach(Poolable poolable in _poolables)
 		{
-			// Entries whose object was destroyed are rebuilt while searching, so a matching object
-			// is never missed because of an earlier null.
+			// Entries whose object was destroyed are skipped here; Borrow rebuilds the free ones.
 			if (poolable.obj == null) {
-				poolable.obj = GameObject.Instantiate(_prefab) as GameObject;
+				continue;
 			}
 
 			if (poolable.obj.Equals(obj))
@@ -118,5 +117,6 @@ public class GameObjectPool
 		}
 		
 		_poolables.Clear();
+		_borrowedCount = 0;
 	}
 }

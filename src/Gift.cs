@@ -253,7 +253,7 @@ public class Gift : BaseWin {
 	/// twice. With dialogFlag false, the panel is embedded and stays open.
 	/// </summary>
 	public override void CloseOwn() {
-        if (BattleScene.Instance != null)
+        if (dialogFlag && BattleScene.Instance != null)
         {
             TimeManager.SetTimeScale(beforeTime);
         }

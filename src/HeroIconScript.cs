@@ -88,6 +88,7 @@ public class HeroIconScript : MonoBehaviour
         }
         else
         {
+            temp = 0;
             lockIcon.SetActive(false);
         }
 

@@ -28,7 +28,7 @@ public class ItemUIData
 	}
 	
 	/// <summary>
-	/// The name, left count and text are not set here, so Name and Text remain null and LeftNum 0.
+	/// The name and left count are not set here, so Name remains null and LeftNum 0.
 	/// </summary>
 	public ItemUIData ( Item_Type type, int extraData, int num,int quality, float probability, string text ) {
 		this.Type = type;
@@ -36,6 +36,7 @@ public class ItemUIData
 		this.Num = num;
 		this.Quality = quality;
 		this.Probability = probability;
+		this.Text = text;
 	}
 
 	/// <summary>

@@ -13,7 +13,7 @@ public class JsonUtil
     {
         List<MailBean> rList = new List<MailBean>();
 
-        // Any bad field ends parsing quietly; mails parsed before it are still returned.
+        // Any bad field ends parsing with a logged error; mails parsed before it are still returned.
         try {
             string[] _arr = _mailJson.Split('|');
             JsonData _json = JsonMapper.ToObject(_arr[1]);
@@ -54,7 +54,9 @@ public class JsonUtil
                 }
                 rList.Add(bean);
             }
-        } catch { }
+        } catch (Exception ex) {
+            Debug.LogError(ex.Message);
+        }
 
         return rList;
     }
@@ -89,7 +91,10 @@ public class JsonUtil
                 rList.Add(bean);
             }
         }
-        catch { }
+        catch (Exception ex)
+        {
+            Debug.LogError(ex.Message);
+        }
         return rList;
     }
 
@@ -127,7 +132,10 @@ public class JsonUtil
                 }
             }
         }
-        catch { }
+        catch (Exception ex)
+        {
+            Debug.LogError(ex.Message);
+        }
 
         return slots;
     }

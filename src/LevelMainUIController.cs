@@ -289,7 +289,7 @@ public class LevelMainUIController : BaseWin
 
 
         // Only the first active slot is checked, matching the single-slot rule StartJueJin keeps;
-        // the badge shows once its end time has passed.
+        // the badge shows once its end time is reached.
         for (int i = 1; i <= 3; i++)
         {
             if (GameRunningData.LoadData(Pref_Key.JueJin.ToString() + i, 0L) != 0L)
@@ -302,9 +302,8 @@ public class LevelMainUIController : BaseWin
                     long startTime = GameRunningData.LoadData(Pref_Key.JueJin.ToString() + i, 0L);
                     long endTime = startTime + juejin.NuggetsTime;
                     long dif = endTime - DateTimeExtension.currenttimemillis(ServerTime.Instance.GetTime()) / 1000;
-                    // A difference of exactly 0 does not yet count as finished, although the
-                    // mining panel already treats that moment as over.
-                    if (dif < 0)
+                    // A difference of exactly 0 counts as finished, as the mining panel treats it.
+                    if (dif <= 0)
                     {
                         showJueJinTip = true;
                     }

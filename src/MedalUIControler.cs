@@ -230,7 +230,9 @@ public class MedalUIControler : BaseWin
     {
         if (RefreshFlag)
         {
-            // Clear the flag after starting so one request starts one rebuild.
+            // Clear the flag after starting so one request starts one rebuild; an unfinished rebuild
+            // is stopped first.
+            StopAllCoroutines();
             StartCoroutine(InitData());
             RefreshFlag = false;
         }
@@ -270,7 +272,7 @@ public class MedalUIControler : BaseWin
 
     /// <summary>
     /// Fills the current tab's list one row per 0.05 s, rows 68 units apart; a second rebuild
-    /// started meanwhile can interleave rows.
+    /// stops the first.
     /// </summary>
     IEnumerator InitData()
     {

@@ -43,6 +43,7 @@ public class PriceIconNew : MonoBehaviour
 
     public void UpdatePrice(PriceItem _price)
     {
+        Init();
         if (goldRoot != null)
         {
             goldRoot.gameObject.SetActive(_price.GoldSize > 0);
@@ -72,6 +73,7 @@ public class PriceIconNew : MonoBehaviour
 
     public void UpdatePriceForEndless(PriceItem _price)
     {
+        Init();
         if (goldRoot != null)
         {
             goldRoot.gameObject.SetActive(_price.GoldSize > 0);

@@ -53,6 +53,18 @@ public class BattleTests
     }
 
     [Fact]
+    public void APortalFromASpawnersOwnPoolCountsAsSpawned()
+    {
+        InGame.Begin();
+        CharacterSpawner spawner = new GameObject("Spawner").AddComponent<CharacterSpawner>();
+        spawner.checkData = true;
+        spawner.data = new LevelSpawnerData { ZombieId = 5, Capacity = 1, Count = 1 };
+        EngineHost.RunSeconds(1);
+        Assert.NotNull(GameObject.Find("Portal"));
+        Assert.False(spawner.enabled);
+    }
+
+    [Fact]
     public void WalkingAndFiringThroughLevelOneFinishesItsQuestAndOpensTheResult()
     {
         Begin(0);

@@ -63,6 +63,34 @@ public class DailyTests
     }
 
     [Fact]
+    public void ClaimingWhileTheListFillsShowsEachRowOnce()
+    {
+        InGame.Begin(() => AtLevel(5));
+        InGame.Do("click UI Root/Level_PanelMain/Medal");
+        InGame.Do("wait 1");
+        InGame.Do("click UI Root/PanelMedal/TabAchievement");
+        InGame.Do("wait 0.2");
+        InGame.Do("click AchievementItem/Receive");
+        InGame.Do("wait 1");
+
+        // the 7 achievements left after the claim, no row twice
+        Assert.Equal(7, GameObject.Find("UI Root/PanelMedal/Achievement/Grid").transform.childCount);
+    }
+
+    [Fact]
+    public void TheFirstClaimWithNoReceivedRecordSavedGrantsTheAward()
+    {
+        // today's refresh ran in an earlier start that saved no received record
+        InGame.Begin(() =>
+        {
+            AtLevel(3);
+            PlayerPrefs.SetString("RefreshEveryDay", (DateTimeExtension.currenttimemillis(System.DateTime.Now) / 1000).ToString());
+        });
+        Assert.Contains("签到奖励领取成功", InGame.Do("show UI Root/PanelDialog"));
+        Assert.True(GameRunningData.Load<Dictionary<int, bool>>("DailyAward_HasReceived")[0]);
+    }
+
+    [Fact]
     public void RefreshRunsOnceADayAndSetsTheSpins()
     {
         InGame.Begin();

@@ -1,4 +1,8 @@
+using System;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
@@ -50,6 +54,47 @@ public class WheelMailActivityTests
         Assert.Equal(4, PlayerPrefs.GetInt("BigWheelTimes"));
         Assert.Equal(lottery, PlayerPrefs.GetInt("BigWheelLottery"));
         Assert.Equal(GlobalText.BigWheelMax, Label("UI Root/PanelSimpleDialog/Text"));
+    }
+
+    [Fact]
+    public void AWheelReplyWithoutTwelvePrizesIsNotKept()
+    {
+        string account = Server("account_system.php?opc=101&u_name=wheeltest&u_icon=1");
+        string uid = (string)JsonNode.Parse(account.Split('|')[1])["u_id"];
+        InGame.Begin(() =>
+        {
+            PlayerPrefs.SetString("USER_ID", uid);
+            PlayerPrefs.SetString("GameRunningData", "{\"CurrLevel\":5,\"isGuide\":false}");
+        });
+        // a server whose prize list is empty
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string empty = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add(empty);
+        listener.Start();
+        listener.BeginGetContext(_result =>
+        {
+            HttpListenerResponse response = listener.EndGetContext(_result).Response;
+            byte[] body = Encoding.UTF8.GetBytes("Info|{\"pk_award\":[]}");
+            response.OutputStream.Write(body, 0, body.Length);
+            response.Close();
+        }, null);
+        Environment.SetEnvironmentVariable("GAME_SERVER", empty);
+        InGame.Do("click UI Root/Level_PanelMain/Wheel");
+        InGame.Do("wait 1");
+        listener.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER", Game.ServerUrl);
+        Assert.Equal(GlobalText.ConnectFail, Label("UI Root/PanelDialog/Content"));
+
+        // the dialog closes the wheel; opened again, it asks the server again
+        InGame.Do("click UI Root/PanelDialog/Ok");
+        InGame.Do("wait 1");
+        InGame.Do("click UI Root/Level_PanelMain/Wheel");
+        InGame.Do("wait 1");
+        Assert.Null(GameObject.Find("UI Root/PanelDialog"));
+        Assert.Equal(12, JsonUtil.GetSlotData(ServerLogic.Instance.serviceBigWheelData).Count);
     }
 
     [Fact]
