@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: ads, native callbacks and the platform bridges.
+// Ads, native callbacks and the platform bridges.
 public class BridgeTests
 {
     // a fresh AdStrategy whose events go to the device's event manager (AndroidHelper), which logs them

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Achievements and daily tasks, daily awards, the daily refresh, gold mining (issue 6).
+// Achievements and daily tasks, daily awards, the daily refresh, gold mining.
 public class DailyTests
 {
     static void AtLevel(int _level)

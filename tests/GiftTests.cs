@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The gift shop, the gift dialogs and purchases (issue 4).
+// The gift shop, the gift dialogs and purchases.
 public class GiftTests
 {
     const string Shop = "UI Root/PanelGift/";

@@ -7,7 +7,7 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: server time, switches, the account and the server calls, against the stand-in.
+// Server time, switches, the account and the server calls, against the stand-in.
 public class ServerTests
 {
     // one ServerLogic call; its callback's text (success or failure)
