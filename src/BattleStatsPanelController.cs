@@ -48,12 +48,12 @@ public class BattleStatsPanelController : BaseWin
 				QuestObjective_Survive questObjective_Survive = BattleScene.Instance.quest.objectives as QuestObjective_Survive;
 				// For survive quests the life star uses the remaining target count, not the hero's
 				// health.
-				if ((float)questObjective_Survive.targetParam - questObjective_Survive.targetParamCount >= (float)levelData.ScoreLife)
+				if ((float)questObjective_Survive.targetParam - questObjective_Survive.targetParamCount >= levelData.ScoreLife)
 				{
 					this.scores[1] = true;
 				}
 			}
-			else if (this.hero.life / this.hero.lifeMax >= (float)levelData.ScoreLife)
+			else if (this.hero.life / this.hero.lifeMax >= levelData.ScoreLife)
 			{
 				this.scores[1] = true;
 			}
@@ -62,12 +62,12 @@ public class BattleStatsPanelController : BaseWin
 				QuestObjective_Escape questObjective_Escape = BattleScene.Instance.quest.objectives as QuestObjective_Escape;
 				// For escape quests the time star compares time left against ScoreCombo; for other
 				// quests the elapsed time must be at or below it.
-				if ((float)questObjective_Escape.targetParam - questObjective_Escape.questTime >= (float)levelData.ScoreCombo)
+				if (questObjective_Escape.targetParam - questObjective_Escape.questTime >= levelData.ScoreCombo)
 				{
 					this.scores[2] = true;
 				}
 			}
-			else if (BattleScene.Instance.quest.objectives.questTime <= (float)levelData.ScoreCombo)
+			else if (BattleScene.Instance.quest.objectives.questTime <= levelData.ScoreCombo)
 			{
 				this.scores[2] = true;
 			}
