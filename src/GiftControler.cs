@@ -69,7 +69,7 @@ public class GiftControler
         List<GiftData> weaponNotHaveGifts = new List<GiftData>();
         foreach (GiftData _giftData in DataManager.GiftDatas.Objects)
         {
-            if (_giftData.Type == 4 && _giftData.Gift1Type == 7)
+            if (_giftData.Type == 4 && _giftData.Gift1Type == (int)Item_Type.Weapon)
             {
                 if (!Util.IsHaveWeapon(_giftData.Gift1ExtraData))
                 {
@@ -79,7 +79,7 @@ public class GiftControler
             if (_giftData.Type == 5 && _giftData.Id != 9)
             {
                 weaponGifts.Add(_giftData);
-                if (_giftData.Gift1Type == 7)
+                if (_giftData.Gift1Type == (int)Item_Type.Weapon)
                 {
                     if (!Util.IsHaveWeapon(_giftData.Gift1ExtraData))
                     {
@@ -107,7 +107,7 @@ public class GiftControler
     /// </summary>
     public List<GiftData> ShowHeroNotBuy(int heroType = -1)
     {
-        List<GiftData> list = new List<GiftData>();
+        List<GiftData> heroNotHaveGifts = new List<GiftData>();
         foreach (GiftData _giftData in DataManager.GiftDatas.Objects)
         {
             if (_giftData.Type == 6)
@@ -122,12 +122,12 @@ public class GiftControler
                 }
                 if (!Util.IsHaveHero(_giftData.Gift1ExtraData))
                 {
-                    list.Add(_giftData);
+                    heroNotHaveGifts.Add(_giftData);
                 }
             }
         }
 
-        return list;
+        return heroNotHaveGifts;
     }
 
     /// <summary>
@@ -151,7 +151,7 @@ public class GiftControler
     {
         GiftData _giftData = null;
         // Hero type 100 maps to gift 10 and every other type to gift 12.
-        if (heroType == 100)
+        if (heroType == ZombieType.CommonHero)
         {
             _giftData = DataManager.GiftDatas.GetObject(10);
         }
@@ -192,7 +192,7 @@ public class GiftControler
         List<GiftData> heroNotHaveGifts = new List<GiftData>();
         foreach (GiftData _data in DataManager.GiftDatas.Objects)
         {
-            if (_data.Type == 4 && _data.Gift1Type == 7)
+            if (_data.Type == 4 && _data.Gift1Type == (int)Item_Type.Weapon)
             {
                 if (!Util.IsHaveWeapon(_data.Gift1ExtraData))
                 {
@@ -202,7 +202,7 @@ public class GiftControler
             if (_data.Type == 5 && _data.Id != 9)
             {
                 weaponGifts.Add(_data);
-                if (_data.Gift1Type == 7)
+                if (_data.Gift1Type == (int)Item_Type.Weapon)
                 {
                     if (!Util.IsHaveWeapon(_data.Gift1ExtraData))
                     {
@@ -213,7 +213,7 @@ public class GiftControler
             else if (_data.Type == 6)
             {
                 heroGifts.Add(_data);
-                if (_data.Gift1Type == 6)
+                if (_data.Gift1Type == (int)Item_Type.Hero)
                 {
                     if (!Util.IsHaveHero(_data.Gift1ExtraData))
                     {
@@ -274,8 +274,8 @@ public class GiftControler
         // Only type 9 gifts open a dialog; other types are silently ignored and no callback fires.
         if (giftData.Type == 9)
         {
-            Gift gift2 = HudManager.Instance.OpenHud(HudType.GiftXinBing, false, HudType.None, true).BaseWin as Gift;
-            gift2.Show(giftData, _sucessCallback, _closeCallback);
+            Gift gift = HudManager.Instance.OpenHud(HudType.GiftXinBing, false, HudType.None, true).BaseWin as Gift;
+            gift.Show(giftData, _sucessCallback, _closeCallback);
         }
     }
 
