@@ -180,8 +180,7 @@ public class LevelMainUIController : BaseWin
             m_WeaponPrompt.SetActive(WeaponControler.Instance.GetEquipedPrompt_Level());
         }
 
-        // 200 and 100 are passed as-is to pick the partner and hero sets.
-        if (HeroControler.Instance.GetPrompt_Star(200))
+        if (HeroControler.Instance.GetPrompt_Star(ZombieType.CommonPartner))
         {
             m_PartnerPrompt_Star.SetActive(true);
             m_PartnerPrompt.SetActive(false);
@@ -189,10 +188,10 @@ public class LevelMainUIController : BaseWin
         else
         {
             m_PartnerPrompt_Star.SetActive(false);
-            m_PartnerPrompt.SetActive(HeroControler.Instance.GetPrompt_Level(200));
+            m_PartnerPrompt.SetActive(HeroControler.Instance.GetPrompt_Level(ZombieType.CommonPartner));
         }
 
-        if (HeroControler.Instance.GetPrompt_Star(100))
+        if (HeroControler.Instance.GetPrompt_Star(ZombieType.CommonHero))
         {
             m_HeroPrompt_Star.SetActive(true);
             m_HeroPrompt.SetActive(false);
@@ -200,7 +199,7 @@ public class LevelMainUIController : BaseWin
         else
         {
             m_HeroPrompt_Star.SetActive(false);
-            m_HeroPrompt.SetActive(HeroControler.Instance.GetPrompt_Level(100));
+            m_HeroPrompt.SetActive(HeroControler.Instance.GetPrompt_Level(ZombieType.CommonHero));
         }
 
         m_RankPromot.SetActive(false);
@@ -227,15 +226,15 @@ public class LevelMainUIController : BaseWin
         m_MailPromot.SetActive(unCheckEmail > 0);
 
         //轮盘提醒
-        int time = GameRunningData.LoadData(Pref_Key.BigWheelTimes.ToString(), 0);
-        int slot = GameRunningData.LoadData(Pref_Key.BigWheelLottery.ToString(), 1);
+        int leftTimes = GameRunningData.LoadData(Pref_Key.BigWheelTimes.ToString(), 0);
+        int lotteries = GameRunningData.LoadData(Pref_Key.BigWheelLottery.ToString(), 1);
         // BigWheelLottery defaults to 1, so a missing value does not hide the badge when spins
         // remain.
-        bool hasTime = ((time > 0) && (slot > 0));
+        bool hasTime = ((leftTimes > 0) && (lotteries > 0));
 
         m_wheelPrompt.gameObject.SetActive(hasTime);
         // The text is set even when hidden; the total of 5 is fixed.
-        m_wheelPrompt.text = string.Format(GlobalText.LevelText, time, 5);
+        m_wheelPrompt.text = string.Format(GlobalText.LevelText, leftTimes, 5);
 
         if (Util.CanBuy(0, SlotControler.TenSlotGem) && !m_SlotPrompt.transform.parent.GetComponent<HudButton>().lockFlag)
         {
