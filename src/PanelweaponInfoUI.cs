@@ -44,16 +44,16 @@ public class PanelweaponInfoUI : MonoBehaviour {
 
 		starsBg.SetChildActiveForStar(Util.GetMaxStar(true, _weaponData.Id));
 
-		var range = _weaponData.AmmoCapacity;
+		var ammoCapacity = _weaponData.AmmoCapacity;
 
 		attackText.text = WeaponControler.Instance.GetCurDisplayFinalDamage(_weaponData).ToString();
 
 		// A negative AmmoCapacity hides the ammo row; 0 shows the unlimited text; anything else
 		// shows the computed ammo.
-		rangeText.gameObject.SetActive(range >= 0);
+		rangeText.gameObject.SetActive(ammoCapacity >= 0);
 
-		if(range >= 0)
-			rangeText.text = range == 0 ? "无限" : 
+		if(ammoCapacity >= 0)
+			rangeText.text = ammoCapacity == 0 ? "无限" : 
 				WeaponControler.Instance.GetCurDisplayFinalAmmo(_weaponData).ToString();
 		
 		rateText.text = WeaponControler.Instance.GetCurDisplayFinalRate(_weaponData).ToString();
@@ -70,10 +70,10 @@ public class PanelweaponInfoUI : MonoBehaviour {
 
 		weapon.GetComponent<Weapon>().updateUI ( _weaponData, null );
 
-		var fores = weapon.GetComponentsInChildren<UI2DSprite> ();
-		foreach ( var fore in fores ) {
+		var sprites = weapon.GetComponentsInChildren<UI2DSprite> ();
+		foreach ( var sprite in sprites ) {
 			// Raises the model's sprite depths by 3 so they draw above the panel background.
-			fore.depth = fore.depth + 3;
+			sprite.depth = sprite.depth + 3;
 		}
 
 		attributeRestraint.SetChildActive(_weaponData.AttackType.ToString());
