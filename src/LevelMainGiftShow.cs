@@ -14,7 +14,7 @@ public class LevelMainGiftShow : MonoBehaviour
     public Transform infoIsNew;
     public Transform attributeRestraint;
 
-    IEnumerator curr = null;
+    IEnumerator refreshRoutine = null;
 
     private GiftData mCurShowGift;
 
@@ -26,9 +26,9 @@ public class LevelMainGiftShow : MonoBehaviour
         // Passing an empty name turns off every "new" marker child until a gift is chosen.
         infoIsNew.SetChildActive(string.Empty);
 
-        curr = RefreshRecommendShow();
+        refreshRoutine = RefreshRecommendShow();
         // The routine is kept so OnDisable can stop it if the panel closes during the 0.6 s wait.
-        StartCoroutine(curr);
+        StartCoroutine(refreshRoutine);
     }
 
     IEnumerator RefreshRecommendShow(float delayTime = 0.6f)
@@ -167,9 +167,9 @@ public class LevelMainGiftShow : MonoBehaviour
 
     void OnDisable()
     {
-        if (curr != null)
+        if (refreshRoutine != null)
         {
-            StopCoroutine(curr);
+            StopCoroutine(refreshRoutine);
         }
     }
 }
