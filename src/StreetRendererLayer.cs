@@ -4,12 +4,12 @@ public class StreetRendererLayer : MonoBehaviour
 {
     private void Start()
     {
-        this.p = base.GetComponent<ParticleSystem>();
+        this.particles = base.GetComponent<ParticleSystem>();
         if (this._renderer == null)
         {
-            if (this.p != null)
+            if (this.particles != null)
             {
-                this._renderer = this.p.GetComponent<Renderer>();
+                this._renderer = this.particles.GetComponent<Renderer>();
             }
             else
             {
@@ -26,5 +26,5 @@ public class StreetRendererLayer : MonoBehaviour
 
     public int sortingOrder;
 
-    private ParticleSystem p;
+    private ParticleSystem particles;
 }
