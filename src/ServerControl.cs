@@ -104,7 +104,7 @@ public class ServerControl : MonoBehaviour
         }
         else if (wwwPost.text.StartsWith("Info|"))
         {
-            string[] wwwStr = wwwPost.text.Split(new[] { '|' });
+            string[] wwwStr = wwwPost.text.Split('|');
             if(wwwStr.Length >= 3 && wwwStr[2].Length > 3)
             {
                 dataString = wwwStr[2];
