@@ -26,21 +26,18 @@ public class AdVideoManager : MonoBehaviour
         ServerInfo serverInfo = ServerControl.Instance.GetServerInfo();
         if (serverInfo.segment_0 != "0")
         {
-            string[] array = serverInfo.segment_0.Split(new char[]
+            string[] firstParts = serverInfo.segment_0.Split(':');
+            if (firstParts.Length >= 2)
             {
-                ':'
-            });
-            if (array.Length >= 2)
-            {
-                if (array[0].StartsWith("gem"))
+                if (firstParts[0].StartsWith("gem"))
                 {
                     this.firstItemType = Item_Type.Gem;
                 }
-                else if (array[0].StartsWith("coin"))
+                else if (firstParts[0].StartsWith("coin"))
                 {
                     this.firstItemType = Item_Type.Gold;
                 }
-                if (!int.TryParse(array[1], out this.firstNum))
+                if (!int.TryParse(firstParts[1], out this.firstNum))
                 {
                     this.firstNum = 0;
                 }
@@ -49,21 +46,18 @@ public class AdVideoManager : MonoBehaviour
         }
         if (serverInfo.segment_1 != "0")
         {
-            string[] array2 = serverInfo.segment_1.Split(new char[]
+            string[] laterParts = serverInfo.segment_1.Split(':');
+            if (laterParts.Length >= 2)
             {
-                ':'
-            });
-            if (array2.Length >= 2)
-            {
-                if (array2[0].StartsWith("gem"))
+                if (laterParts[0].StartsWith("gem"))
                 {
                     this.laterItemType = Item_Type.Gem;
                 }
-                else if (array2[0].StartsWith("coin"))
+                else if (laterParts[0].StartsWith("coin"))
                 {
                     this.laterItemType = Item_Type.Gold;
                 }
-                if (!int.TryParse(array2[1], out this.laterNum))
+                if (!int.TryParse(laterParts[1], out this.laterNum))
                 {
                     this.laterNum = 0;
                 }
@@ -86,12 +80,11 @@ public class AdVideoManager : MonoBehaviour
         }
     }
 
-    private void setItemSprite(Item_Type _index)
+    private void setItemSprite(Item_Type _itemType)
     {
-        Item_Type item_Type = _index;
-        if (item_Type != Item_Type.Gem)
+        if (_itemType != Item_Type.Gem)
         {
-            if (item_Type == Item_Type.Gold)
+            if (_itemType == Item_Type.Gold)
             {
                 this.adItemObject.sprite2D = this.itemSprites[1];
                 if (this.adItemObject1 != null)
@@ -159,12 +152,12 @@ public class AdVideoManager : MonoBehaviour
     {
         if (Advertisement.IsReady())
         {
-            string text = "rewardedVideo";
-            if (string.IsNullOrEmpty(text))
+            string placementId = "rewardedVideo";
+            if (string.IsNullOrEmpty(placementId))
             {
-                text = null;
+                placementId = null;
             }
-            Advertisement.Show(text, new ShowOptions
+            Advertisement.Show(placementId, new ShowOptions
             {
                 resultCallback = new Action<ShowResult>(this.HandleShowResult)
             });
