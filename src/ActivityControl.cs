@@ -78,7 +78,7 @@ public class ActivityControl : MonoBehaviour
         //开启等网络界面
         if (showLoading)
         {
-            ((HudManager.Instance.OpenHud(HudType.LoadingMask, false).BaseWin as LoadingMaskPanel) as LoadingMaskPanel).Show("2");
+            (HudManager.Instance.OpenHud(HudType.LoadingMask, false).BaseWin as LoadingMaskPanel).Show("2");
         }
         StartCoroutine(requestServer(_url, OnFetchSuccess, OnFetchFail));
     }
