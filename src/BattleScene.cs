@@ -170,8 +170,8 @@ public class BattleScene : MonoBehaviour
 			BattleWeapon[] weapons = new BattleWeapon[3];
 			weapons[0] = new BattleWeapon() { WeaponId = weaponID};
 			for(int i=1;i<3;i++){
-				BattleWeapon temp = GameRunningData.Instance.BattleHero.Weapons[i];
-				weapons[i] = temp != null ?  new BattleWeapon() { WeaponId = temp.WeaponId} : null;
+				BattleWeapon weapon = GameRunningData.Instance.BattleHero.Weapons[i];
+				weapons[i] = weapon != null ?  new BattleWeapon() { WeaponId = weapon.WeaponId} : null;
 			}
 			LoadHero(heroID, weapons);
 		}else{	
@@ -222,7 +222,7 @@ public class BattleScene : MonoBehaviour
 				if( UnityEngine.Random.value > data.Probability ) {
 					continue;
 				}
-				CharacterSpawner spawner = (CharacterSpawner)gameObject.AddComponent<CharacterSpawner>();
+				CharacterSpawner spawner = gameObject.AddComponent<CharacterSpawner>();
 				spawner.parent = enemiesRoot;
 				spawner.data = data;
 			}
@@ -288,11 +288,11 @@ public class BattleScene : MonoBehaviour
 		{
 			string path = AudioManager.BattleBgMusicFilePath[UnityEngine.Random.Range(0, AudioManager.BattleBgMusicFilePath.Length)];
 			//根据关卡显示固定的背景关卡
-			int i = Util.GetOriginalID(levelData.StreetId);
+			int streetIndex = Util.GetOriginalID(levelData.StreetId);
 			// A street id within the music table fixes the track, otherwise a random one is kept.
 			// Type 2 always uses the boss track.
-			if(i < AudioManager.BattleBgMusicFilePath.Length){
-				path = AudioManager.BattleBgMusicFilePath[i];
+			if(streetIndex < AudioManager.BattleBgMusicFilePath.Length){
+				path = AudioManager.BattleBgMusicFilePath[streetIndex];
 			}
 			if (levelData.Type == 2)
 			{
@@ -330,8 +330,8 @@ public class BattleScene : MonoBehaviour
 		int[] objective_stage_cam = Util.GetIntArrayFromString(levelData.CameraRangeX, ',');
 		// Survive objectives place the portal 3 units from the screen's left edge, and all others
 		// place it at 0.
-		float plan_dis = (objectives is QuestObjective_Survive) ? 3f : 0f; //传送门出现的位置  与屏幕最左 距离
-		questObjective_stage.Init( objective_stage_target, objective_stage_cam,plan_dis );
+		float portalDistance = (objectives is QuestObjective_Survive) ? 3f : 0f; //传送门出现的位置  与屏幕最左 距离
+		questObjective_stage.Init( objective_stage_target, objective_stage_cam,portalDistance );
 
 		quest.objectives_stage = questObjective_stage;
 
@@ -346,14 +346,14 @@ public class BattleScene : MonoBehaviour
 		HeroData heroData = DataManager.GetBaseHeroData(id);
 		// Type 100 is the main hero and type 200 a partner. The object comes from the pool, so
 		// every field below is reset rather than assumed fresh.
-		GameObject obj = PoolManager.Instance.BorrowResource(heroData.PrefabPath);
+		GameObject heroObject = PoolManager.Instance.BorrowResource(heroData.PrefabPath);
 		
-		Character character = obj.GetComponent<Character>();
-		if (heroData.Type == 100)
+		Character character = heroObject.GetComponent<Character>();
+		if (heroData.Type == ZombieType.CommonHero)
 		{
 			hero = character;
 			// The last argument is true only during the first 2 seconds of play.
-			CameraManager.Instance.CameraFollower.Init(obj.transform, (PlayTime < 2.0f));
+			CameraManager.Instance.CameraFollower.Init(heroObject.transform, (PlayTime < 2.0f));
 		}
 		
 		#endregion
@@ -391,7 +391,7 @@ public class BattleScene : MonoBehaviour
 			}
 			heroChar.InitWeapon();
 
-			if (heroData.Type == 100)
+			if (heroData.Type == ZombieType.CommonHero)
 			{
 				heroChar.lifeBar.subsidiaryLifebar = BattleUIController.Instance.lifeBar;
 				heroChar.lifeBar.subsidiaryLifebar.Init(heroChar.defenceType);
@@ -417,7 +417,7 @@ public class BattleScene : MonoBehaviour
 				BroadcastMsg.Instance.Broadcast<int>(MSG_HUD.REFRESH_WEAPON_BUTTON.ToString(), 2);
 				heroChar.PartnerPos1 = Vector3.zero;
 			}
-			else if (heroData.Type == 200)
+			else if (heroData.Type == ZombieType.CommonPartner)
 			{
 				partner.Add(heroChar);
 				
@@ -472,11 +472,11 @@ public class BattleScene : MonoBehaviour
 		
 		// High mass and drag with no gravity and fixed rotation keep characters from being shoved
 		// around or falling in this 2D side view.
-		Rigidbody2D component = NGUITools.AddMissingComponent<Rigidbody2D>(obj);
-		component.mass = 100f;
-		component.drag = 100f;
-		component.constraints = RigidbodyConstraints2D.FreezeRotation;
-		component.gravityScale = 0f;
+		Rigidbody2D body = NGUITools.AddMissingComponent<Rigidbody2D>(heroObject);
+		body.mass = 100f;
+		body.drag = 100f;
+		body.constraints = RigidbodyConstraints2D.FreezeRotation;
+		body.gravityScale = 0f;
 		
 		#endregion
 		LootWeaponID = -1;
@@ -658,8 +658,8 @@ public class BattleScene : MonoBehaviour
 		int length = path.Length - index-1;
 		string newResName = path.Substring (index+1, length);
 		// Only one plane can exist under otherObjectRoot, found by the prefab's file name.
-		Transform go = otherObjectRoot.FindChild (newResName);
-		if (go != null)
+		Transform plane = otherObjectRoot.FindChild (newResName);
+		if (plane != null)
 			return;
 		// A zero posx means the hero's x. A y near the hero's farther move-range edge is used
 		// unless isYZero is set.
@@ -672,11 +672,11 @@ public class BattleScene : MonoBehaviour
 			float minY = hero.transform.position.y - hero.moveRange.yMin;
 			y = maxY > minY ? hero.moveRange.yMax : hero.moveRange.yMin + 0.8f;
 		}
-		go = PoolManager.Instance.BorrowResource(path).transform;
-		go.name = newResName;
-		otherObjectRoot.AttachChild (go, false);
-		go.transform.SetX (posx);
-		go.transform.SetY (y);
+		plane = PoolManager.Instance.BorrowResource(path).transform;
+		plane.name = newResName;
+		otherObjectRoot.AttachChild (plane, false);
+		plane.transform.SetX (posx);
+		plane.transform.SetY (y);
 	}
 	
 	
@@ -874,8 +874,7 @@ public class BattleScene : MonoBehaviour
 	
 	public Hero GetHero()
 	{
-		Hero temp = this.hero as Hero;
-		return temp;
+		return this.hero as Hero;
 	}
 	
 	public List<Zombie> currBreakZombie = new List<Zombie>(); 
