@@ -21,10 +21,10 @@ public class BattleStatsPanelLose : MonoBehaviour
 	{
 		// An empty gift list would make Random.Range return 0 and the index throw, so each list
 		// must hold at least one gift.
-		List<GiftData> heroGift = GiftControler.Instance.GetHeroGift(-1);
-		this.heroGift = heroGift[UnityEngine.Random.Range(0, heroGift.Count)];
-		List<GiftData> weaponGift = GiftControler.Instance.GetWeaponGift();
-		this.weaponGift = weaponGift[UnityEngine.Random.Range(0, weaponGift.Count)];
+		List<GiftData> heroGifts = GiftControler.Instance.GetHeroGift(-1);
+		this.heroGift = heroGifts[UnityEngine.Random.Range(0, heroGifts.Count)];
+		List<GiftData> weaponGifts = GiftControler.Instance.GetWeaponGift();
+		this.weaponGift = weaponGifts[UnityEngine.Random.Range(0, weaponGifts.Count)];
 		this.recommend1.SetChildActive(this.ShowGiftUI(this.heroGift));
 		this.recommend2.SetChildActive(this.ShowGiftUI(this.weaponGift));
 		if (this.mLevelData.Type == 2)
@@ -52,9 +52,9 @@ public class BattleStatsPanelLose : MonoBehaviour
 			break;
 		case 6:
 		{
-			HeroData @object = DataManager.Heroes.GetObject(gift.Gift1ExtraData);
+			HeroData heroData = DataManager.Heroes.GetObject(gift.Gift1ExtraData);
 			// Hero type 100 shows the hero layout; any other type shows the partner layout.
-			result = ((@object.Type != 100) ? "Partner" : "Hero");
+			result = ((heroData.Type != ZombieType.CommonHero) ? "Partner" : "Hero");
 			break;
 		}
 		}
