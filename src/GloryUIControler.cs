@@ -199,24 +199,24 @@ public class GloryUIControler : BaseWin {
     }
 
     /// <summary>
-    /// Counts the label from oldText up to newText over duration seconds after a delay; e.g. 0 to
+    /// Counts the label from startValue up to endValue over duration seconds after a delay; e.g. 0 to
     /// 50 over 1 s shows 25 at t=0.5. A click sound plays on every step.
     /// </summary>
-    private IEnumerator AddTextNum(UILabel label, float oldText, float newText, float dealyTime = 0.2f, float duration = 0.2f)
+    private IEnumerator AddTextNum(UILabel label, float startValue, float endValue, float delayTime = 0.2f, float duration = 0.2f)
     {
-        yield return new WaitForSeconds(dealyTime);
+        yield return new WaitForSeconds(delayTime);
         float t = 0;
         while (t < duration)
         {
             AudioManager.PlaySound(AudioManager.PowerAddFilePath, 0.1f, 1);
             // The int cast drops the fraction, so steps show whole numbers; the last line sets the
             // exact target.
-            label.text = ((int)(oldText + (newText - oldText) * t / duration)).ToString();
+            label.text = ((int)(startValue + (endValue - startValue) * t / duration)).ToString();
             // Waits on the physics step but advances by the frame delta, so the real run time can
             // differ from duration.
             yield return new WaitForFixedUpdate();
             t += Time.deltaTime;
         }
-        label.text = newText.ToString();
+        label.text = endValue.ToString();
     }
 }
