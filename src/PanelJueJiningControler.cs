@@ -95,25 +95,25 @@ public class PanelJueJiningControler : BaseWin
 
                 // Fraction of the duration elapsed, clamped to 0..1, so the shown reward grows in
                 // step with it; halfway through a 100-gold entry with a 1.5 bonus it shows 75.
-                float procession = (curr - startTime) * 1.0f / juejin.NuggetsTime;
-                procession = Mathf.Clamp(procession, 0f, 1f);
+                float progress = (curr - startTime) * 1.0f / juejin.NuggetsTime;
+                progress = Mathf.Clamp(progress, 0f, 1f);
 
-                int g = (int)(juejin.Gold * procession * jiacheng);
-                Gold.text = g.ToString();
+                int goldAmount = (int)(juejin.Gold * progress * jiacheng);
+                Gold.text = goldAmount.ToString();
 
-                int m = (int)(juejin.Gem * procession * jiacheng);
-                Gem.text = m.ToString();
+                int gemAmount = (int)(juejin.Gem * progress * jiacheng);
+                Gem.text = gemAmount.ToString();
 
                 anim.Play("JueJin");
             }
             else
             {
                 // Once finished, the full amount is shown, the same amount GetJuejin grants.
-                int g = (int)(juejin.Gold * jiacheng);
-                Gold.text = g.ToString();
+                int goldAmount = (int)(juejin.Gold * jiacheng);
+                Gold.text = goldAmount.ToString();
 
-                int m = (int)(juejin.Gem * jiacheng);
-                Gem.text = m.ToString();
+                int gemAmount = (int)(juejin.Gem * jiacheng);
+                Gem.text = gemAmount.ToString();
 
                 ing.SetActive(false);
                 over.SetActive(true);
