@@ -58,12 +58,12 @@ public class PanelWeaponUpgradeControler : MonoBehaviour {
 		upLevel_currOverallText.text = WeaponControler.Instance.GetCurDisplayFinalOveall(_baseWeaponData.Id, true).ToString();
 		// The second format argument is a fixed 70, shown as the level cap next to the current
 		// level.
-		upLevel_currLevel.text = String.Format(GlobalText.LevelText, Util.GetLevel(_weaponUpgradeData.FromId), 70);
+		upLevel_currLevel.text = String.Format(GlobalText.LevelText, Util.GetLevel(_weaponUpgradeData.FromId), Util.WeaponMaxLevel);
 
 		if (toWeaponUpgrades != null) {
 
 			upLevel_nextOverallText.text = WeaponControler.Instance.GetCurDisplayFinalOveall(_weaponUpgradeData.ToId, false).ToString();
-			upLevel_nextLevel.text = String.Format(GlobalText.LevelText, Util.GetLevel(_weaponUpgradeData.ToId), 70);
+			upLevel_nextLevel.text = String.Format(GlobalText.LevelText, Util.GetLevel(_weaponUpgradeData.ToId), Util.WeaponMaxLevel);
 			
 			upLevel_UpButton.SetActive(true);
 			upLevel_price.gameObject.SetActive(true);
@@ -112,7 +112,7 @@ public class PanelWeaponUpgradeControler : MonoBehaviour {
 			// At the top level the "next" fields repeat the current values, so the layout stays
 			// filled while the button and price are hidden.
 			upLevel_nextOverallText.text = WeaponControler.Instance.GetCurDisplayFinalOveall(_baseWeaponData.Id, true).ToString();
-			upLevel_nextLevel.text = String.Format(GlobalText.LevelText, Util.GetLevel(_weaponUpgradeData.FromId), 70);
+			upLevel_nextLevel.text = String.Format(GlobalText.LevelText, Util.GetLevel(_weaponUpgradeData.FromId), Util.WeaponMaxLevel);
 			
 			upLevel_UpButton.SetActive(false);
 			upLevel_price.gameObject.SetActive(false);
