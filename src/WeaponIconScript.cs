@@ -61,14 +61,14 @@ public class WeaponIconScript : MonoBehaviour {
 
 		// Unowned weapons sit 35 units lower unless haveNoOwn is set, which leaves room for a
 		// separator above them.
-		var temp = Util.IsHaveWeapon (weaponData.Id) || haveNoOwn ? 0 : -35;
-		int temp1 = mId;
+		var offsetY = Util.IsHaveWeapon (weaponData.Id) || haveNoOwn ? 0 : -35;
+		int slot = mId;
 
-		if (isNextLine) temp1 = mId + 1;
+		if (isNextLine) slot = mId + 1;
 
 		// Two columns: an even slot at x 0, an odd one at x 315, each row 93.5 lower. Example:
 		// slot 5 lands at (315, -187). isNextLine moves the icon one slot ahead.
-		transform.localPosition = new Vector3(315f * (temp1 % 2), -93.5f * (temp1 / 2) + temp, 0);
+		transform.localPosition = new Vector3(315f * (slot % 2), -93.5f * (slot / 2) + offsetY, 0);
 
 		if (GameRunningData.Instance.Vip_WeaponOwn.ContainsKey(mWeaponId))
 		{
@@ -157,7 +157,7 @@ public class WeaponIconScript : MonoBehaviour {
 	private void SetFragment(bool owned)
 	{
 		fragmentRoot.SetActive(true);
-		var fra = FragmentUtils.GetWeaponFragment(mWeaponData.Id); 
+		var fragment = FragmentUtils.GetWeaponFragment(mWeaponData.Id); 
 		
 		if (owned) {
 			int curMaxStarId = Util.GetCurMaxStarID(true, mWeaponData.Id);
@@ -170,15 +170,15 @@ public class WeaponIconScript : MonoBehaviour {
 			} else {
 				data = WeaponControler.Instance.GetWeaponStarUpgradesData(curMaxStarId);
 				
-				fragmentCount.text = String.Format(GlobalText.LevelText, fra, data.Fragment);
+				fragmentCount.text = String.Format(GlobalText.LevelText, fragment, data.Fragment);
 				// Fill shows fragments held against the next star's cost; example: 12 of 30 gives
 				// 0.4.
-				uislider.value = (float)fra /  data.Fragment;
+				uislider.value = (float)fragment /  data.Fragment;
 			}
 		} else {
 			// Unowned weapons measure progress against the fragments needed to unlock them.
-			fragmentCount.text = String.Format(GlobalText.LevelText, fra, mWeaponData.FragmentTotal);
-			uislider.value = (float)fra /  mWeaponData.FragmentTotal;
+			fragmentCount.text = String.Format(GlobalText.LevelText, fragment, mWeaponData.FragmentTotal);
+			uislider.value = (float)fragment /  mWeaponData.FragmentTotal;
 		}
 	}
 	
@@ -235,7 +235,7 @@ public class WeaponIconScript : MonoBehaviour {
 		bool starActive = WeaponControler.Instance.WeaponStarPrompt (mWeaponId);
 		
 		// Hint markers stay hidden until CurrLevel reaches 3.
-		if (GameRunningData.Instance.CurrLevel < 3) {
+		if (GameRunningData.Instance.CurrLevel < Util.WeaponOpenLevel) {
 			prompt.SetActive(false);
 			starPrompt.SetActive(false);
 		}
