@@ -23,16 +23,16 @@ public class RendererLayer : MonoBehaviour
     /// <summary>
     /// 粒子特效的ParticleSystem组件
     /// </summary>
-    private ParticleSystem p = null;
+    private ParticleSystem particle = null;
 
     void Start()
     {
-        p = GetComponent<ParticleSystem>();
+        particle = GetComponent<ParticleSystem>();
         if (_renderer == null)
         {
-            if (p != null)
+            if (particle != null)
             {
-                _renderer = p.GetComponent<Renderer>();
+                _renderer = particle.GetComponent<Renderer>();
             }
             else
             {
@@ -45,9 +45,9 @@ public class RendererLayer : MonoBehaviour
 
     void Update()
     {
-        if (TimeManager.GetTimeScale() == 0 && p != null)
+        if (TimeManager.GetTimeScale() == 0 && particle != null)
         {
-            p.Simulate(Time.unscaledDeltaTime, true, false);
+            particle.Simulate(Time.unscaledDeltaTime, true, false);
         }
     }
 }
