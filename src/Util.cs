@@ -345,13 +345,13 @@ public static class Util
         }
         else
         {
-            int charactorMaxID = GetOriginalID(currentID);
-            int characterMaxID;
-            if (GameRunningData.Instance.HerosUpgradesFlag.TryGetValue(charactorMaxID, out characterMaxID))
+            int recordID = GetOriginalID(currentID);
+            int heroMaxID;
+            if (GameRunningData.Instance.HerosUpgradesFlag.TryGetValue(recordID, out heroMaxID))
             {
-                charactorMaxID = characterMaxID;
+                recordID = heroMaxID;
             }
-            return charactorMaxID;
+            return recordID;
         }
     }
 
@@ -380,17 +380,17 @@ public static class Util
         }
         else
         {
-            int charactorMaxID = GetOriginalID(currentID);
-            int characterMaxID;
-            if (GameRunningData.Instance.HerosStarsFlag.TryGetValue(charactorMaxID, out characterMaxID))
+            int recordID = GetOriginalID(currentID);
+            int heroStarID;
+            if (GameRunningData.Instance.HerosStarsFlag.TryGetValue(recordID, out heroStarID))
             {
             }
             else
             {
-                HeroData data = DataManager.GetBaseHeroData(charactorMaxID);
-                characterMaxID = GetWeaponHeroID(currentID, data.DefaultStar);
+                HeroData data = DataManager.GetBaseHeroData(recordID);
+                heroStarID = GetWeaponHeroID(currentID, data.DefaultStar);
             }
-            return characterMaxID;
+            return heroStarID;
         }
     }
 
@@ -766,11 +766,11 @@ public static class Util
                 GameRunningData.SaveData(Pref_Key.EndlessGold.ToString(), goldEndless + Num);
                 break;
             case Item_Type.VipWeaponBuff:
-                int ooo;
-                if (GameRunningData.Instance.Vip_WeaponBuff.TryGetValue(1, out ooo))
+                int buffTime;
+                if (GameRunningData.Instance.Vip_WeaponBuff.TryGetValue(1, out buffTime))
                 {
                     // All weapon buff time is kept under the single key 1.
-                    GameRunningData.Instance.Vip_WeaponBuff[1] = ooo + Num;
+                    GameRunningData.Instance.Vip_WeaponBuff[1] = buffTime + Num;
                 }
                 else
                 {
@@ -995,7 +995,7 @@ public static class Util
         {
             return true;
         }
-        if (zombieAttributeRestraint == 1 && weaponAttackType == 3)
+        if (zombieAttributeRestraint == (int)AttributeType.Normal && weaponAttackType == (int)AttributeType.Mechanical)
         {
             return true;
         }
