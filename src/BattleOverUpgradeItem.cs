@@ -10,13 +10,13 @@ public class BattleOverUpgradeItem : MonoBehaviour
 {
 	public void InitData(bool _isWeapon, int _id)
 	{
-		int num = GameRunningData.LoadData<int>(Pref_Key.Player_Level.ToString(), 1);
+		int playerLevel = GameRunningData.LoadData<int>(Pref_Key.Player_Level.ToString(), 1);
 		this.isWeapon = _isWeapon;
-		Transform transform = null;
+		Transform icon = null;
 		this.id = _id;
 		// Only the matching root is activated, so a slot never shows weapon and hero content at
 		// once.
-		Transform transform2 = this.root.SetChildActive(this.isWeapon ? "WeaponRoot" : "HeroRoot");
+		Transform contentRoot = this.root.SetChildActive(this.isWeapon ? "WeaponRoot" : "HeroRoot");
 		// Negative ids are placeholders: -2 is the secondary weapon slot, any other negative id is
 		// the main weapon or hero slot; all data is cleared so the upgrade path cannot act on
 		// stale values.
@@ -30,11 +30,11 @@ public class BattleOverUpgradeItem : MonoBehaviour
 			{
 				if (this.id == -2)
 				{
-					transform2.GetComponentInChildren<UILabel>().text = "[b]副\n武\n器";
+					contentRoot.GetComponentInChildren<UILabel>().text = "[b]副\n武\n器";
 				}
 				else
 				{
-					transform2.GetComponentInChildren<UILabel>().text = "[b]武\n器";
+					contentRoot.GetComponentInChildren<UILabel>().text = "[b]武\n器";
 				}
 			}
 		}
@@ -42,20 +42,20 @@ public class BattleOverUpgradeItem : MonoBehaviour
 		{
 			// Clears the previous icon first, because a refresh after an upgrade calls InitData
 			// again and would otherwise stack a second icon.
-			transform2.DestroyAllChild();
+			contentRoot.DestroyAllChild();
 			if (_isWeapon)
 			{
 				this.weaponData = DataManager.GetBaseWeaponData(this.id);
 				this.weaponUpgrades = WeaponControler.Instance.GetOwnMaxWeaponOtherData(this.id, true);
 				this.heroData = null;
 				this.heroUpgrades = null;
-				transform = PoolManager.Instance.BorrowResource(this.weaponData.IconPrefab).transform;
-				transform.GetComponent<Weapon>().updateUI(this.weaponData, this.weaponUpgrades);
-				int level = Util.GetLevel(this.weaponUpgrades.FromId);
-				this.currLevel.text = level.ToString();
+				icon = PoolManager.Instance.BorrowResource(this.weaponData.IconPrefab).transform;
+				icon.GetComponent<Weapon>().updateUI(this.weaponData, this.weaponUpgrades);
+				int weaponLevel = Util.GetLevel(this.weaponUpgrades.FromId);
+				this.currLevel.text = weaponLevel.ToString();
 				// Bar fill is item level over player level, e.g. level 6 with player level 12
 				// gives 0.5; player level defaults to 1, so the divisor is never zero.
-				this.level.value = (float)level * 1f / (float)num;
+				this.level.value = (float)weaponLevel / playerLevel;
 				// A ToId of 0 marks the maximum level, so price and button are hidden and
 				// OnUpgradeClick returns early.
 				if (this.weaponUpgrades.ToId == 0)
@@ -76,10 +76,10 @@ public class BattleOverUpgradeItem : MonoBehaviour
 				this.weaponUpgrades = null;
 				this.heroData = DataManager.GetBaseHeroData(this.id);
 				this.heroUpgrades = HeroControler.Instance.GetOwnMaxHeroOtherData(this.id, true);
-				transform = PoolManager.Instance.BorrowResource(this.heroData.PrefabSlotIconPath).transform;
-				int level2 = Util.GetLevel(this.heroUpgrades.FromId);
-				this.currLevel.text = level2.ToString();
-				this.level.value = (float)level2 * 1f / (float)num;
+				icon = PoolManager.Instance.BorrowResource(this.heroData.PrefabSlotIconPath).transform;
+				int heroLevel = Util.GetLevel(this.heroUpgrades.FromId);
+				this.currLevel.text = heroLevel.ToString();
+				this.level.value = (float)heroLevel / playerLevel;
 				if (this.heroUpgrades.ToId == 0)
 				{
 					this.m_Price.gameObject.SetActive(false);
@@ -92,13 +92,13 @@ public class BattleOverUpgradeItem : MonoBehaviour
 					this.m_Price.UpdatePrice(new PriceItem(this.heroUpgrades.Gold, this.heroUpgrades.Gems, 0f));
 				}
 			}
-			transform2.AttachChild(transform, true);
-			UI2DSprite[] componentsInChildren = transform.GetComponentsInChildren<UI2DSprite>();
-			foreach (UI2DSprite ui2DSprite in componentsInChildren)
+			contentRoot.AttachChild(icon, true);
+			UI2DSprite[] sprites = icon.GetComponentsInChildren<UI2DSprite>();
+			foreach (UI2DSprite sprite in sprites)
 			{
 				// Raises the borrowed icon's sprites by 4 so they draw above the slot's own
 				// widgets.
-				ui2DSprite.depth += 4;
+				sprite.depth += 4;
 			}
 		}
 	}
@@ -163,11 +163,11 @@ public class BattleOverUpgradeItem : MonoBehaviour
 			}
 			else
 			{
-				GiftData giftData2 = GiftControler.Instance.ShowHeroGift(200, delegate
+				GiftData giftData = GiftControler.Instance.ShowHeroGift(200, delegate
 				{
 					Broadcast.BroadcastMsg.Instance.Broadcast(MSG_HUD.REFRESH_PLAY_EXPERIENCE.ToString());
 				}, null);
-				if (giftData2 == null)
+				if (giftData == null)
 				{
 					(HudManager.Instance.OpenHud(HudType.PanelSimpleDialog, false, HudType.None, true).BaseWin as SimpleDialog).ShowTips(GlobalText.NoGift);
 				}
