@@ -36,12 +36,12 @@ public class GuideStoryControler : MonoBehaviour {
     public void OnClick()
     {
         // The handler is reset on every click so Skip never gets duplicate delegates.
-        Transform tempTrans = this.transform.FindChild("Skip");
-        if (tempTrans!=null)
+        Transform skip = this.transform.FindChild("Skip");
+        if (skip!=null)
         {
-            tempTrans.gameObject.SetActive(true);
-            tempTrans.GetComponent<UIButton>().onClick.Clear();
-            EventDelegate.Add(tempTrans.GetComponent<UIButton>().onClick,
+            skip.gameObject.SetActive(true);
+            skip.GetComponent<UIButton>().onClick.Clear();
+            EventDelegate.Add(skip.GetComponent<UIButton>().onClick,
                 delegate() {
                     (HudManager.Instance.GetOpenHud(HudType.PanelGuide).BaseWin as GuideUIControler).SkipGuide();
                 });
