@@ -41,8 +41,7 @@ public class GameObjectPool
 	
 	private Poolable CreateObject()
 	{
-		Poolable poolable = new Poolable() { obj = GameObject.Instantiate(_prefab) as GameObject, borrowable = true };
-		return poolable;
+		return new Poolable() { obj = GameObject.Instantiate(_prefab) as GameObject, borrowable = true };
 	}
 	
 	public GameObject Borrow()
