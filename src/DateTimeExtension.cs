@@ -12,8 +12,6 @@ public static class DateTimeExtension
     {
         DateTime dt = new DateTime(1970, 1, 1);
 
-        dt = dt.AddSeconds(d / 1000);
-
-        return dt;
+        return dt.AddSeconds(d / 1000);
     }
 }
