@@ -84,13 +84,13 @@ public class WeaponControler
         {
             return false;
         }
-        int _nextStarId = Util.GetCurMaxStarID(true, weaponId);
-        int _nowStar = Util.GetLevel(_nextStarId);
+        int _nowStarId = Util.GetCurMaxStarID(true, weaponId);
+        int _nowStar = Util.GetLevel(_nowStarId);
         if (_nowStar >= Util.GetMaxStar(true, weaponId))
         {
             return false;
         }
-        WeaponStarUpgrades _nextData = GetWeaponStarUpgradesData(_nextStarId);
+        WeaponStarUpgrades _nextData = GetWeaponStarUpgradesData(_nowStarId);
         if (_nextData != null &&
             FragmentUtils.GetWeaponFragment(_nextData.FromId) >= _nextData.Fragment)
         {
@@ -108,13 +108,13 @@ public class WeaponControler
         {
             return false;
         }
-        int _nextId = Util.GetCurrMaxID(true, weaponId);
-        int _nowLevel = Util.GetLevel(_nextId);
+        int _nowLevelId = Util.GetCurrMaxID(true, weaponId);
+        int _nowLevel = Util.GetLevel(_nowLevelId);
         if (_nowLevel >= GameRunningData.LoadData(Pref_Key.Player_Level.ToString(), 1)) // 当前最大等级
         {
             return false;
         }
-        WeaponUpgrades _nextWeapon = DataManager.WeaponUpgrades.GetObject(_nextId);
+        WeaponUpgrades _nextWeapon = DataManager.WeaponUpgrades.GetObject(_nowLevelId);
         if (_nextWeapon.ToId != 0 && Util.CanBuy(_nextWeapon.Gold, _nextWeapon.Gems))
         {
             return true;
