@@ -26,17 +26,16 @@ public class BattleStatsPanelGold : BattleStatsPanelWin
 		{
 			// The hundreds digit of the level id picks the category, e.g. id 2305 gives 305 / 100
 			// = 3.
-			int num = this.levelData.Id % 1000 / 100;
-			GameRunningData.SaveTJLTypeCountData(num, -1);
-			GameRunningData.SaveData<long>(Pref_Key.TJLCoolDownTime.ToString() + num, DateTimeExtension.currenttimemillis(ServerTime.Instance.GetTime(false)) / 1000L);
+			int category = this.levelData.Id % 1000 / 100;
+			GameRunningData.SaveTJLTypeCountData(category, -1);
+			GameRunningData.SaveData<long>(Pref_Key.TJLCoolDownTime.ToString() + category, DateTimeExtension.currenttimemillis(ServerTime.Instance.GetTime(false)) / 1000L);
 		}
 		LevelRewardData levelRewardData = null;
-		levelRewardData = null;
-		foreach (LevelRewardData levelRewardData2 in DataManager.LevelRewads.Objects)
+		foreach (LevelRewardData data in DataManager.LevelRewads.Objects)
 		{
-			if (levelRewardData2.LevelId == this.levelData.Id)
+			if (data.LevelId == this.levelData.Id)
 			{
-				levelRewardData = levelRewardData2;
+				levelRewardData = data;
 				break;
 			}
 		}
@@ -63,7 +62,7 @@ public class BattleStatsPanelGold : BattleStatsPanelWin
 			this.finalGold = this.gold + this.baseRewardGold;
 			break;
 		case 1:
-			this.finalGold = (int)((float)this.gold * 1.5f + (float)this.baseRewardGold);
+			this.finalGold = (int)(this.gold * 1.5f + this.baseRewardGold);
 			break;
 		case 2:
 			this.finalGold = this.gold * 2 + this.baseRewardGold;
@@ -73,29 +72,29 @@ public class BattleStatsPanelGold : BattleStatsPanelWin
 			break;
 		}
 		// Total is capped at the level's Gold value, which is also the slider maximum.
-		this.finalGold = (int)Mathf.Clamp((float)this.finalGold, 0f, (float)levelRewardData.Gold);
-		Dictionary<int, int> dictionary = GameRunningData.Load<Dictionary<int, int>>(Pref_Key.GoldLevel_Record.ToString(), null);
-		if (dictionary == null)
+		this.finalGold = (int)Mathf.Clamp(this.finalGold, 0f, levelRewardData.Gold);
+		Dictionary<int, int> goldRecords = GameRunningData.Load<Dictionary<int, int>>(Pref_Key.GoldLevel_Record.ToString(), null);
+		if (goldRecords == null)
 		{
-			dictionary = new Dictionary<int, int>();
+			goldRecords = new Dictionary<int, int>();
 		}
-		int num2;
+		int bestGold;
 		// Keeps the highest gold ever earned on this level; remove-then-add replaces the entry,
 		// since Add throws on a duplicate key.
-		if (dictionary.TryGetValue(this.levelData.Id, out num2))
+		if (goldRecords.TryGetValue(this.levelData.Id, out bestGold))
 		{
-			if (num2 <= this.finalGold)
+			if (bestGold <= this.finalGold)
 			{
-				num2 = this.finalGold;
+				bestGold = this.finalGold;
 			}
-			dictionary.Remove(this.levelData.Id);
+			goldRecords.Remove(this.levelData.Id);
 		}
 		else
 		{
-			num2 = this.finalGold;
+			bestGold = this.finalGold;
 		}
-		dictionary.Add(this.levelData.Id, num2);
-		GameRunningData.Save<Dictionary<int, int>>(Pref_Key.GoldLevel_Record.ToString(), dictionary);
+		goldRecords.Add(this.levelData.Id, bestGold);
+		GameRunningData.Save<Dictionary<int, int>>(Pref_Key.GoldLevel_Record.ToString(), goldRecords);
 		Util.GetItem(Item_Type.Gold, 0, this.finalGold, false, HudType.None);
 		GameRunningData.Save();
 		MedalControler.RefreshLevelCountDailyTask(this.levelData);
@@ -120,7 +119,7 @@ public class BattleStatsPanelGold : BattleStatsPanelWin
 		yield return new WaitForSeconds(0.8f);
 		this._uislider.gameObject.SetActive(true);
 		int showNum = 30;
-		float Show_GoldScore = (float)this.goldscore;
+		float Show_GoldScore = this.goldscore;
 		float Show_Gold = 0f;
 		// Integer division happens before the cast, so remainders are lost, e.g. 95 / 30 steps of
 		// 3 reach only 90; the exact totals set after each phase correct this.
@@ -133,7 +132,7 @@ public class BattleStatsPanelGold : BattleStatsPanelWin
 			this.scoreTarget1.text = (int)Show_GoldScore + string.Empty;
 			this.coinLabel.text = (int)Show_Gold + string.Empty;
 			this.scoreTarget3.text = (int)Show_Gold + string.Empty;
-			this._uislider.value = Show_Gold / (float)this.maxGold;
+			this._uislider.value = Show_Gold / this.maxGold;
 			showNum--;
 			AudioManager.PlaySound(AudioManager.GoldAddFilePath, 0f, 1f);
 			yield return new WaitForSeconds(0.03f);
@@ -156,14 +155,14 @@ public class BattleStatsPanelGold : BattleStatsPanelWin
 			Show_Gold += FinalGoldRatio;
 			this.coinLabel.text = (int)Show_Gold + string.Empty;
 			this.scoreTarget3.text = (int)Show_Gold + string.Empty;
-			this._uislider.value = Show_Gold / (float)this.maxGold;
+			this._uislider.value = Show_Gold / this.maxGold;
 			showNum--;
 			AudioManager.PlaySound(AudioManager.GoldAddFilePath, 0f, 1f);
 			yield return new WaitForSeconds(0.03f);
 		}
 		this.coinLabel.text = (this.finalGold - this.baseRewardGold).ToString();
 		this.scoreTarget3.text = (this.finalGold - this.baseRewardGold).ToString();
-		this._uislider.value = (float)(this.finalGold - this.baseRewardGold) / (float)this.maxGold;
+		this._uislider.value = (float)(this.finalGold - this.baseRewardGold) / this.maxGold;
 		yield return new WaitForSeconds(1f);
 		showNum = 30;
 		// Final phase counts in the flat base reward on top of the earned gold.
@@ -173,17 +172,16 @@ public class BattleStatsPanelGold : BattleStatsPanelWin
 			Show_Gold += FinalGoldRatio;
 			this.coinLabel.text = (int)Show_Gold + string.Empty;
 			this.scoreTarget3.text = (int)Show_Gold + string.Empty;
-			this._uislider.value = Show_Gold / (float)this.maxGold;
+			this._uislider.value = Show_Gold / this.maxGold;
 			showNum--;
 			AudioManager.PlaySound(AudioManager.GoldAddFilePath, 0f, 1f);
 			yield return new WaitForSeconds(0.03f);
 		}
 		this.coinLabel.text = this.finalGold.ToString();
 		this.scoreTarget3.text = this.finalGold.ToString();
-		this._uislider.value = (float)this.finalGold / (float)this.maxGold;
+		this._uislider.value = (float)this.finalGold / this.maxGold;
 		yield return new WaitForSeconds(1f);
 		(HudManager.Instance.GetOpenHud(HudType.PanelBattleStats).BaseWin as BattleStatsPanelController).ShowTouch();
-		yield break;
 	}
 
 	private static string[] SCORE_NAMES = new string[]
