@@ -74,28 +74,28 @@ public class HeroIconScript : MonoBehaviour
             }
         }
 
-        bool flag = Util.IsHaveHero(heroID);
+        bool isOwned = Util.IsHaveHero(heroID);
         // On the hero panel, heroes the player does not own are moved 40 units right; owned ones
         // and every other panel use 0 for this.
-        float temp = 40;
+        float offsetX = 40;
         if (HudManager.Instance.GetCurrHud(gameObject).HudType == HudType.PanelHero)
         {
-            if (flag)
+            if (isOwned)
             {
-                temp = 0;
+                offsetX = 0;
             }
-            lockIcon.SetActive(!flag);
+            lockIcon.SetActive(!isOwned);
         }
         else
         {
-            temp = 0;
+            offsetX = 0;
             lockIcon.SetActive(false);
         }
 
-        transform.localPosition = new Vector3(160 * id + temp, 0, 0);
+        transform.localPosition = new Vector3(160 * id + offsetX, 0, 0);
 
         int fragment = FragmentUtils.GetHeroFragment(mCharacterData.Id);
-        if (flag)
+        if (isOwned)
         {
             heroLevel.gameObject.SetActive(true);
             heroLevel.text = Util.GetLevel(Util.GetCurrMaxID(false, heroID)).ToString();
@@ -110,7 +110,7 @@ public class HeroIconScript : MonoBehaviour
             uislider.gameObject.SetActive(true);
             fragmentCount.text = string.Format(GlobalText.LevelText, fragment.ToString(), mCharacterData.FragmentTotal);
             // FragmentTotal of 0 would give infinity or NaN here.
-            uislider.value = (float)fragment / (float)mCharacterData.FragmentTotal;
+            uislider.value = (float)fragment / mCharacterData.FragmentTotal;
         }
         int curLV = Util.GetCurMaxStarID(false, heroID);
         curLV = Util.GetWeaponHeroLevelID(curLV);
@@ -134,7 +134,7 @@ public class HeroIconScript : MonoBehaviour
         }
         else
         {
-            if (mCharacterData.Type == 100)
+            if (mCharacterData.Type == ZombieType.CommonHero)
             {
                 // Compared by original id, so another star form of the hero in battle also counts
                 // as in use.
@@ -148,7 +148,7 @@ public class HeroIconScript : MonoBehaviour
                     mButton.SetChildActive("CZ");
                 }
             }
-            else if (mCharacterData.Type == 200)
+            else if (mCharacterData.Type == ZombieType.CommonPartner)
             {
                 if (PartnerControler.Instance.GetPartnerEquip(heroID))
                 {
@@ -219,7 +219,7 @@ public class HeroIconScript : MonoBehaviour
             // change message is still sent.
             if (!mEquip)
             {
-                if (mCharacterData.Type == 100)
+                if (mCharacterData.Type == ZombieType.CommonHero)
                 {
                     AudioManager.PlaySound(AudioManager.CharacterOnFilePath);
                     AudioManager.PlaySound(mCharacterData.SetBattleSound);
@@ -238,7 +238,7 @@ public class HeroIconScript : MonoBehaviour
                     };
                     BroadcastMsg.Instance.Broadcast(MSG_HUD.REFRESH_PLAY_EXPERIENCE.ToString());
                 }
-                else if (mCharacterData.Type == 200)
+                else if (mCharacterData.Type == ZombieType.CommonPartner)
                 {
                     PartnerControler.Instance.SetPartnerEquip(true, heroID);
                 }
@@ -246,10 +246,10 @@ public class HeroIconScript : MonoBehaviour
             }
             else
             {
-                if (mCharacterData.Type == 100)
+                if (mCharacterData.Type == ZombieType.CommonHero)
                 {
                 }
-                else if (mCharacterData.Type == 200)
+                else if (mCharacterData.Type == ZombieType.CommonPartner)
                 {
                     PartnerControler.Instance.SetPartnerEquip(false, heroID);
                 }
