@@ -48,13 +48,13 @@ public class AchievementItem : MonoBehaviour
         _Title.text = _achievementData.Name;
         // The claim button shows only for unlocked, finished tasks; the progress and go-to
         // controls are its opposite.
-        _ReceiveButton.SetActive(!_isLock && _progress == -100);
+        _ReceiveButton.SetActive(!_isLock && _progress == MedalControler.FinishedProgress);
         if (_type == MedalPanel.DAILY)
         {
-            _ToButton.SetActive(!_isLock && _progress != -100);
+            _ToButton.SetActive(!_isLock && _progress != MedalControler.FinishedProgress);
         }
 
-        _ProgressGameObject.SetActive(!_isLock && _progress != -100);
+        _ProgressGameObject.SetActive(!_isLock && _progress != MedalControler.FinishedProgress);
         _LockMask.gameObject.SetActive(_isLock);
 
         LevelData _openLevel = DataManager.Levels.GetObject(_achievementData.OpenLevel);
@@ -63,7 +63,7 @@ public class AchievementItem : MonoBehaviour
         _LockMask.text = string.Format(GlobalText.UnLockTips2, _openLevel.ZoneId_Index);
 
         // Finished rows shrink the hit area so it does not cover the claim button.
-        if (_progress == -100)
+        if (_progress == MedalControler.FinishedProgress)
         {
             GetComponent<BoxCollider2D>().size = new Vector2(620, 110);
             GetComponent<BoxCollider2D>().offset = new Vector2(-15, 0);
@@ -73,7 +73,7 @@ public class AchievementItem : MonoBehaviour
             GetComponent<BoxCollider2D>().size = new Vector2(770, 110);
             GetComponent<BoxCollider2D>().offset = new Vector2(75, 0);
         }
-        if (_progress != -100)//未完成显示进度
+        if (_progress != MedalControler.FinishedProgress)//未完成显示进度
         {
             for (int i = 0; i < _ProgressGameObject.transform.childCount; i++)
             {
@@ -90,7 +90,7 @@ public class AchievementItem : MonoBehaviour
         }
 
         // Daily tasks of category 8 use a second background.
-        if (_type == MedalPanel.DAILY && _achievementData.Category == 8)
+        if (_type == MedalPanel.DAILY && _achievementData.Category == (int)DESTINY.BIG_WHEEL)
         {
             _Bg.SetChildActive("2");
         }
@@ -153,7 +153,7 @@ public class AchievementItem : MonoBehaviour
         HudManager.Instance.GetCurrHud(gameObject).BaseWin.CloseOwn();
         switch (_achievementData.Category)
         {
-            case 8:
+            case (int)DESTINY.BIG_WHEEL:
                 HudManager.Instance.OpenHud(HudType.PanelBig_Wheel, true, HudType.Level_PanelMain);
                 break;
             case 1:
@@ -343,9 +343,9 @@ public class MedalUIControler : BaseWin
         RefreshFlag = true;
     }
 
-    void HidePanel(MedalPanel flag)
+    void HidePanel(MedalPanel panel)
     {
-        switch (flag)
+        switch (panel)
         {
             case MedalPanel.ACHIEVEMENT:
                 panel_achievement.gameObject.SetActive(false);
@@ -364,24 +364,20 @@ public class MedalUIControler : BaseWin
     /// </summary>
     public void RefreshPromptSystem()
     {
-        List<AchievementData> _Achievementss = new List<AchievementData>();
-        _Achievementss.Clear();
-        _Achievementss = MedalControler.GetAllAchievementDataShouldShow();
+        List<AchievementData> shownAchievements = MedalControler.GetAllAchievementDataShouldShow();
         int num_achievement = 0;
-        for (int i = 0; i < _Achievementss.Count; i++)
+        for (int i = 0; i < shownAchievements.Count; i++)
         {
-            if (_Achievementss[i].Progress == -100)
+            if (shownAchievements[i].Progress == MedalControler.FinishedProgress)
             {
                 num_achievement++;
             }
         }
-        List<DailyData> _Dailyss = new List<DailyData>();
-        _Dailyss.Clear();
-        _Dailyss = MedalControler.GetAllDailyDataShouldShow();
+        List<DailyData> shownDailies = MedalControler.GetAllDailyDataShouldShow();
         int num_daily = 0;
-        for (int i = 0; i < _Dailyss.Count; i++)
+        for (int i = 0; i < shownDailies.Count; i++)
         {
-            if (_Dailyss[i].Progress == -100)
+            if (shownDailies[i].Progress == MedalControler.FinishedProgress)
             {
                 num_daily++;
             }
