@@ -95,7 +95,7 @@ public class ServerLogic
     // 删除
     public void DeleteMail(string _uid, string _mailID, Action<string> _successCallBack = null, Action<string> _failCallBack = null)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             202,
@@ -104,7 +104,7 @@ public class ServerLogic
             this.Env,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.MailPath,
@@ -119,14 +119,14 @@ public class ServerLogic
             "&dev=",
             this.Env,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, true);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, true);
     }
     // 接受奖励
     public void AcceptMailAward(string _uid, string _mailID, Action<string> _successCallBack = null, Action<string> _failCallBack = null)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             201,
@@ -135,7 +135,7 @@ public class ServerLogic
             this.Env,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.MailPath,
@@ -150,14 +150,14 @@ public class ServerLogic
             "&dev=",
             this.Env,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, true);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, true);
     }
     // 获取邮箱列表
     public void GetMailLst(string _uid, Action<string> _successCallBack = null, Action<string> _failCallBack = null, bool showmask = true)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             200,
@@ -165,7 +165,7 @@ public class ServerLogic
             this.Env,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.MailPath,
@@ -178,14 +178,14 @@ public class ServerLogic
             "&dev=",
             this.Env,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, showmask);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, showmask);
     }
 
     public void GetRndName(Action<string> _successCallBack = null, Action<string> _failCallBack = null, bool showmask = true)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             100,
@@ -193,7 +193,7 @@ public class ServerLogic
             this.ChannelID,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.AcountPath,
@@ -206,16 +206,16 @@ public class ServerLogic
             "&ch=",
             this.ChannelID,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, showmask);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, showmask);
     }
 
 
 
     public void Regist(string _uName, string _uIconID, Action<string> _successCallBack = null, Action<string> _failCallBack = null)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             101,
@@ -225,7 +225,7 @@ public class ServerLogic
             this.ChannelID,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.AcountPath,
@@ -244,15 +244,15 @@ public class ServerLogic
             "&os=",
             this.OS,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, true);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, true);
     }
     
     // 获取玩家赛季基本信息
     public void GetRankSeasonInfo(string _uid, Action<string> _successCallBack = null, Action<string> _failCallBack = null)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             452,
@@ -260,7 +260,7 @@ public class ServerLogic
             this.Env,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.RankPath,
@@ -275,14 +275,14 @@ public class ServerLogic
             "&os=",
             this.OS,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, true);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, true);
     }
     // 赛季轮转获取
     public void GetNextSeasonInfo(string _uid, int _curSeasonID, Action<string> _successCallBack = null, Action<string> _failCallBack = null)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             453,
@@ -291,7 +291,7 @@ public class ServerLogic
             this.Env,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.RankPath,
@@ -308,14 +308,14 @@ public class ServerLogic
             "&os=",
             this.OS,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, true);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, true);
     }
 
     public void GetRankLstInfo(string _uid, Action<string> _successCallBack = null, Action<string> _failCallBack = null)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             450,
@@ -323,7 +323,7 @@ public class ServerLogic
             this.Env,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.RankPath,
@@ -338,14 +338,14 @@ public class ServerLogic
             "&os=",
             this.OS,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, true);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, true);
     }
 
     public void UpdateRankInfo(RankBean _rankItem, Action<string> _successCallBack = null, Action<string> _failCallBack = null, bool showLoading = true)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             451,
@@ -357,7 +357,7 @@ public class ServerLogic
             this.Env,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.RankPath,
@@ -382,14 +382,14 @@ public class ServerLogic
             "&os=",
             this.OS,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, showLoading);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, showLoading);
     }
 
     public void GetDetailInfo(string _uid, int _curSeasonID, Action<string> _successCallBack = null, Action<string> _failCallBack = null)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             454,
@@ -398,7 +398,7 @@ public class ServerLogic
             this.Env,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.RankPath,
@@ -415,14 +415,14 @@ public class ServerLogic
             "&os=",
             this.OS,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, true);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, true);
     }
 
     public void PKLottery(string _uid, TICKET_TYPE _ticketType, int _seasonID, Action<string> _successCallBack = null, Action<string> _failCallBack = null)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             300,
@@ -433,7 +433,7 @@ public class ServerLogic
             this.ChannelID,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.PKPath,
@@ -452,14 +452,14 @@ public class ServerLogic
             "&ch=",
             this.ChannelID,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, false);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, false);
     }
   
     public void GetPKInfo(Action<string> _successCallBack = null, Action<string> _failCallBack = null, bool showMask = false)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             301,
@@ -467,7 +467,7 @@ public class ServerLogic
             this.ChannelID,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.PKPath,
@@ -480,21 +480,21 @@ public class ServerLogic
             "&ch=",
             this.ChannelID,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, showMask);        
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, showMask);        
     }
     // 获取活动列表
     public void GetActivityCenterInfo(Action<string> _successCallBack = null, Action<string> _failCallBack = null, bool showMask = false)
     {
-        string arg = StringExtension.Md5Hash(string.Concat(new object[]
+        string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
             500,
             this.Env,
             this.HashKey
         }));
-        string arg2 = string.Concat(new object[]
+        string requestUrl = string.Concat(new object[]
         {
             this.Url,
             this.ActivityPath,
@@ -505,9 +505,9 @@ public class ServerLogic
             "&dev=",
             this.Env,
             "&hash=",
-            arg
+            hash
         });
-        ActivityControl.m_pIns.RequestServer(arg2, _successCallBack, _failCallBack, showMask);
+        ActivityControl.m_pIns.RequestServer(requestUrl, _successCallBack, _failCallBack, showMask);
     }
     // 兑换商品
     public void GetRedeemCode(string cdKey, Action<string> _successCallBack = null, Action<string> _failCallBack = null)
