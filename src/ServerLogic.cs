@@ -98,7 +98,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            202,
+            (int)OPC.DELETE_MAIL,
             _uid,
             _mailID,
             this.Env,
@@ -111,7 +111,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            202,
+            (int)OPC.DELETE_MAIL,
             "&u_id=",
             _uid,
             "&mail_id=",
@@ -129,7 +129,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            201,
+            (int)OPC.ACCEPT_MAILAWARD,
             _uid,
             _mailID,
             this.Env,
@@ -142,7 +142,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            201,
+            (int)OPC.ACCEPT_MAILAWARD,
             "&u_id=",
             _uid,
             "&mail_id=",
@@ -160,7 +160,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            200,
+            (int)OPC.GET_MAIL,
             _uid,
             this.Env,
             this.HashKey
@@ -172,7 +172,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            200,
+            (int)OPC.GET_MAIL,
             "&u_id=",
             _uid,
             "&dev=",
@@ -188,7 +188,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            100,
+            (int)OPC.RND_NAME,
             this.Env,
             this.ChannelID,
             this.HashKey
@@ -200,7 +200,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            100,
+            (int)OPC.RND_NAME,
             "&dev=",
             this.Env,
             "&ch=",
@@ -218,7 +218,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            101,
+            (int)OPC.REGIST,
             _uName,
             _uIconID,
             this.Env,
@@ -232,7 +232,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            101,
+            (int)OPC.REGIST,
             "&u_name=",
             StringExtension.UrlEncode(_uName),
             "&u_icon=",
@@ -255,7 +255,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            452,
+            (int)OPC.GET_RANKINFO,
             _uid,
             this.Env,
             this.HashKey
@@ -267,7 +267,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            452,
+            (int)OPC.GET_RANKINFO,
             "&u_id=",
             _uid,
             "&dev=",
@@ -285,7 +285,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            453,
+            (int)OPC.GET_NEXTRANKINFO,
             _uid,
             _curSeasonID,
             this.Env,
@@ -298,7 +298,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            453,
+            (int)OPC.GET_NEXTRANKINFO,
             "&u_id=",
             _uid,
             "&season_id=",
@@ -318,7 +318,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            450,
+            (int)OPC.RANK_LST,
             _uid,
             this.Env,
             this.HashKey
@@ -330,7 +330,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            450,
+            (int)OPC.RANK_LST,
             "&u_id=",
             _uid,
             "&dev=",
@@ -348,7 +348,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            451,
+            (int)OPC.UPDATE_RANKINFO,
             _rankItem.UID,
             _rankItem._id,
             _rankItem._id,
@@ -364,7 +364,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            451,
+            (int)OPC.UPDATE_RANKINFO,
             "&u_id=",
             _rankItem.UID,
             "&player_level=",
@@ -392,7 +392,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            454,
+            (int)OPC.GET_DETAILINFO,
             _uid,
             _curSeasonID,
             this.Env,
@@ -405,7 +405,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            454,
+            (int)OPC.GET_DETAILINFO,
             "&u_id=",
             _uid,
             "&season_id=",
@@ -425,7 +425,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            300,
+            (int)OPC.PK_SLOT,
             _uid,
             _seasonID,
             _ticketType,
@@ -440,7 +440,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            300,
+            (int)OPC.PK_SLOT,
             "&u_id=",
             _uid,
             "&season_id=",
@@ -462,7 +462,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            301,
+            (int)OPC.GET_PKINFO,
             this.Env,
             this.ChannelID,
             this.HashKey
@@ -474,7 +474,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            301,
+            (int)OPC.GET_PKINFO,
             "&dev=",
             this.Env,        
             "&ch=",
@@ -490,7 +490,7 @@ public class ServerLogic
         string hash = StringExtension.Md5Hash(string.Concat(new object[]
         {
             this.IDG,
-            500,
+            (int)OPC.GET_ACTIVITYCONFIG,
             this.Env,
             this.HashKey
         }));
@@ -501,7 +501,7 @@ public class ServerLogic
             "?idg=",
             this.IDG,
             "&opc=",
-            500,
+            (int)OPC.GET_ACTIVITYCONFIG,
             "&dev=",
             this.Env,
             "&hash=",
