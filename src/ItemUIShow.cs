@@ -28,7 +28,7 @@ public class ItemUIShow : MonoBehaviour {
 		
 		for (int i = 0; i < slotItem.childCount; i++)
 		{
-			var c = slotItem.GetChild(i) as Transform;
+			var c = slotItem.GetChild(i);
 			
 			if (c.name.Equals("Root"))
 				UpdateRoot(c);
