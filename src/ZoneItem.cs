@@ -53,8 +53,8 @@ public class ZoneItem : MonoBehaviour
                 jiantou.localPosition = tempV;
                 // Subtracting 180 turns the arrow to point from the previous stage toward this
                 // one.
-                var f = Mathf.Atan2(tempV.y, tempV.x) * Mathf.Rad2Deg - 180;
-                jiantou.transform.localRotation = Quaternion.AngleAxis(f, Vector3.forward);
+                var angle = Mathf.Atan2(tempV.y, tempV.x) * Mathf.Rad2Deg - 180;
+                jiantou.transform.localRotation = Quaternion.AngleAxis(angle, Vector3.forward);
             }
             beforeV = new Vector3(data.StreetLocX, data.StreetLocY);
         }
