@@ -38,26 +38,26 @@ public class AnimSprite : MonoBehaviour
     {
         // This includes this object's own transform. It must run before the scatter, and before
         // ResetTransformPos, or there is nothing correct to restore.
-        Transform[] temps = GetComponentsInChildren<Transform>();
+        Transform[] transforms = GetComponentsInChildren<Transform>();
         InitTransInfos = new List<InitTransInfo>();
 
-        foreach (var t in temps)
+        foreach (var t in transforms)
         {
-            InitTransInfo temp = new InitTransInfo();
-            temp.t = t;
-            temp.InitPos = t.localPosition;
-            temp.InitRots = t.localEulerAngles;
+            InitTransInfo info = new InitTransInfo();
+            info.t = t;
+            info.InitPos = t.localPosition;
+            info.InitRots = t.localEulerAngles;
 
-            InitTransInfos.Add(temp);
+            InitTransInfos.Add(info);
         }
     }
 
     public void ResetTransformPos()
     {
-        foreach (var t in InitTransInfos)
+        foreach (var info in InitTransInfos)
         {
-            t.t.localPosition = t.InitPos;
-            t.t.localEulerAngles = t.InitRots;
+            info.t.localPosition = info.InitPos;
+            info.t.localEulerAngles = info.InitRots;
         }
     }
 
