@@ -49,32 +49,32 @@ public class RankItem : MonoBehaviour
             {
                 // The prize needs exactly three parts: kind, gift id and amount. Any other shape
                 // hides the prize with "-1".
-                int[] temp = Util.GetIntArrayFromString(_rankBean._awardContent, ':');
-                if(temp != null && temp.Length == 3)
+                int[] award = Util.GetIntArrayFromString(_rankBean._awardContent, ':');
+                if(award != null && award.Length == 3)
                 {
-                    Transform trans = RewardRoot.SetChildActive(temp[0].ToString());
+                    Transform trans = RewardRoot.SetChildActive(award[0].ToString());
                     // Kind 16 is a gift: gift id 0 hides the prize, otherwise that gift icon is
                     // shown and its id is kept for ShowGift. Kind 0 shows gold, kind 1 shows gems,
                     // and any other kind is hidden.
-                    if(temp[0] == 16)
+                    if(award[0] == 16)
                     {
-                        if(temp[1] == 0)
+                        if(award[1] == 0)
                         {
                             RewardRoot.SetChildActive("-1");
                         }
                         else
                         {
-                            trans.FindChild("Gift").SetChildActive(temp[1].ToString());
-                            GiftID = temp[1];
+                            trans.FindChild("Gift").SetChildActive(award[1].ToString());
+                            GiftID = award[1];
                         }
                     }
-                    else if(temp[0] == 0)
+                    else if(award[0] == 0)
                     {
-                        trans.FindChild("GoldSize").GetComponent<UILabel>().text = temp[2].ToString();
+                        trans.FindChild("GoldSize").GetComponent<UILabel>().text = award[2].ToString();
                     }
-                    else if(temp[0] == 1)
+                    else if(award[0] == 1)
                     {
-                        trans.FindChild("GemSize").GetComponent<UILabel>().text = temp[2].ToString();
+                        trans.FindChild("GemSize").GetComponent<UILabel>().text = award[2].ToString();
                     }
                     else
                     {
