@@ -30,7 +30,7 @@ public class HeroControler
     /// <summary>
     /// Heroes with DisplayIndex 0 are hidden; the rest are sorted by DisplayIndex ascending.
     /// </summary>
-    public List<HeroData> GetAllHeroDataShouldShow(int _heroType = 100)
+    public List<HeroData> GetAllHeroDataShouldShow(int _heroType = ZombieType.CommonHero)
     {
         List<HeroData> _list = new List<HeroData>();
         foreach (HeroData _data in DataManager.Heroes.Objects)
@@ -52,7 +52,7 @@ public class HeroControler
     /// <summary>
     /// 取所有已经买的英雄
     /// </summary>
-    public List<HeroData> getAllBuyHeroData(int _heroType = 100)
+    public List<HeroData> getAllBuyHeroData(int _heroType = ZombieType.CommonHero)
     {
         List<HeroData> _listOwn = new List<HeroData>();
         List<HeroData> _listAll = GetAllHeroDataShouldShow(_heroType);
@@ -70,13 +70,13 @@ public class HeroControler
     /// Type 100 heroes prompt from level 1 and type 200 from level 2; returns true if any shown
     /// hero can level up.
     /// </summary>
-    public bool GetPrompt_Level(int _heroType = 100)
+    public bool GetPrompt_Level(int _heroType = ZombieType.CommonHero)
     {
-        if (_heroType == 100 && GameRunningData.Instance.CurrLevel < 1)
+        if (_heroType == ZombieType.CommonHero && GameRunningData.Instance.CurrLevel < 1)
         {
             return false;
         }
-        if (_heroType == 200 && GameRunningData.Instance.CurrLevel < 2)
+        if (_heroType == ZombieType.CommonPartner && GameRunningData.Instance.CurrLevel < 2)
         {
             return false;
         }
@@ -91,13 +91,13 @@ public class HeroControler
         return false;
     }
 
-    public bool GetPrompt_Star(int _heroType = 100)
+    public bool GetPrompt_Star(int _heroType = ZombieType.CommonHero)
     {
-        if (_heroType == 100 && GameRunningData.Instance.CurrLevel < 1)
+        if (_heroType == ZombieType.CommonHero && GameRunningData.Instance.CurrLevel < 1)
         {
             return false;
         }
-        if (_heroType == 200 && GameRunningData.Instance.CurrLevel < 2)
+        if (_heroType == ZombieType.CommonPartner && GameRunningData.Instance.CurrLevel < 2)
         {
             return false;
         }
