@@ -92,17 +92,17 @@ public class PanelUserInfoUI : BaseWin
             s.depth = s.depth + 4;
         }
         // 100 fills the hero list, 200 the partner list.
-        RefreshHeroScrollView(100);
-        RefreshHeroScrollView(200);
+        RefreshHeroScrollView(ZombieType.CommonHero);
+        RefreshHeroScrollView(ZombieType.CommonPartner);
         RefreshWeaponScrollView();
     }
     /**
      * 更新主角滚动层的内容
      */
-    private void RefreshHeroScrollView(int _heroType = 100)
+    private void RefreshHeroScrollView(int _heroType = ZombieType.CommonHero)
     {
         List<HeroData> buyList = HeroControler.Instance.getAllBuyHeroData(_heroType);
-        Transform parent = _heroType == 100 ? ownHeroScrollView : ownPartnerScrollView;
+        Transform parent = _heroType == ZombieType.CommonHero ? ownHeroScrollView : ownPartnerScrollView;
         parent.DestroyAllChild();
         for (int i = 0; i < buyList.Count; ++i)
         {
@@ -112,7 +112,7 @@ public class PanelUserInfoUI : BaseWin
             SlotData data = new SlotData();
             data.Quality = 0;
             // Type 6 marks a hero icon, while type 7 marks a weapon icon.
-            data.Type = 6;
+            data.Type = (int)Item_Type.Character;
             data.ExtraData = heroData.Id;
             iconSmall.GetComponent<ScrollViewIcon_UserInfo>().Init(data);
             iconSmall.name = heroData.Id.ToString();
@@ -137,7 +137,7 @@ public class PanelUserInfoUI : BaseWin
             ownWeaponScrollView.AttachChild(iconSmall);
             SlotData data = new SlotData();
             data.Quality = weaponData.Quality;
-            data.Type = 7;
+            data.Type = (int)Item_Type.Weapon;
             data.ExtraData = weaponData.Id;
             iconSmall.GetComponent<ScrollViewIcon_UserInfo>().Init(data);
             iconSmall.name = weaponData.Id.ToString();
