@@ -173,9 +173,8 @@ public class HeroControler
         int _currMaxLevel = Util.GetLevel(Util.GetCurrMaxID(false, heroData.Id));
         int _currMaxStarId = Util.GetCurMaxStarID(false, heroData.Id);
         HeroStarData _starData = DataManager.HeroStars.GetObject(_currMaxStarId);
-        float _displayDamage = Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplayDamage, _starData.DisplayDamage,
+        return (int)Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplayDamage, _starData.DisplayDamage,
             _starData.DamageFixedGrowth);
-        return (int)_displayDamage;
     }
 
     
@@ -186,9 +185,8 @@ public class HeroControler
         int _currMaxLevel = Util.GetLevel(Util.GetCurrMaxID(false, heroData.Id));
         int _currMaxStarId = Util.GetCurMaxStarID(false, heroData.Id);
         HeroStarData _starData = DataManager.HeroStars.GetObject(_currMaxStarId);
-        float _displayDamage = Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplayHealth, _starData.DisplayHealth,
+        return (int)Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplayHealth, _starData.DisplayHealth,
             _starData.LifeFixedGrowth);
-        return (int)_displayDamage;
     }
 
     public int GetCurDisplayFinalArmor(HeroData heroData)
@@ -197,9 +195,8 @@ public class HeroControler
         int _currMaxLevel = Util.GetLevel(Util.GetCurrMaxID(false, heroData.Id));
         int _currMaxStarId = Util.GetCurMaxStarID(false, heroData.Id);
         HeroStarData _starData = DataManager.HeroStars.GetObject(_currMaxStarId);
-        float _displayDamage = Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplayArmor, _starData.DisplayArmor,
+        return (int)Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplayArmor, _starData.DisplayArmor,
             _starData.ArmorFixedGrowth);
-        return (int)_displayDamage;
     }
 
     public int GetCurDisplayFinalSpeed(HeroData heroData) 
@@ -208,9 +205,8 @@ public class HeroControler
         int _currMaxLevel = Util.GetLevel(Util.GetCurrMaxID(false, heroData.Id));
         int _currMaxStarId = Util.GetCurMaxStarID(false, heroData.Id);
         HeroStarData _starData = DataManager.HeroStars.GetObject(_currMaxStarId);
-        float _displayDamage = Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplaySpeed, _starData.DisplaySpeed,
+        return (int)Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplaySpeed, _starData.DisplaySpeed,
             _starData.MoveSpeedFixedGrowth);
-        return (int)_displayDamage;
     }
 
     public int GetCurFinalOverall(HeroData heroData)
@@ -219,9 +215,8 @@ public class HeroControler
         int _currMaxLevel = Util.GetLevel(Util.GetCurrMaxID(false, heroData.Id));
         int _currMaxStarId = Util.GetCurMaxStarID(false, heroData.Id);
         HeroStarData _starData = DataManager.HeroStars.GetObject(_currMaxStarId);
-        float _displayDamage = Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplayOverall, _starData.DisplayOverall,
+        return (int)Util.ParameterFormula(_currMaxLevel, _upgradeData.DisplayOverall, _starData.DisplayOverall,
             _starData.OverallFixedGrowth);
-        return (int)_displayDamage;
     }
 
     public int GetCurFinalDamage(HeroData heroData)
@@ -230,9 +225,8 @@ public class HeroControler
         int _currMaxLevel = Util.GetLevel(Util.GetCurrMaxID(false, heroData.Id));
         int _currMaxStarId = Util.GetCurMaxStarID(false, heroData.Id);
         HeroStarData _starData = DataManager.HeroStars.GetObject(_currMaxStarId);
-        float _displayDamage = Util.ParameterFormula(_currMaxLevel, _upgradeData.Damage, _starData.Damage,
+        return (int)Util.ParameterFormula(_currMaxLevel, _upgradeData.Damage, _starData.Damage,
             _starData.DamageFixedGrowth);
-        return (int)_displayDamage;
     }
 
     /// <summary>
@@ -244,9 +238,8 @@ public class HeroControler
         int _currMaxLevel = Util.GetLevel(heroID);
         int _currMaxStarId = Util.GetCurMaxStarID(false, heroID);
         HeroStarData _starData = DataManager.HeroStars.GetObject(_currMaxStarId);
-        float _value = Util.ParameterFormula(_currMaxLevel, _upgradeData.LifeMax, _starData.Life,
+        return Util.ParameterFormula(_currMaxLevel, _upgradeData.LifeMax, _starData.Life,
             _starData.LifeFixedGrowth);
-        return _value;
     }
 
     public float GetCurFinalSpeed(HeroData heroData)
@@ -255,9 +248,8 @@ public class HeroControler
         int _currMaxLevel = Util.GetLevel(Util.GetCurrMaxID(false, heroData.Id));
         int _currMaxStarId = Util.GetCurMaxStarID(false, heroData.Id);
         HeroStarData _starData = DataManager.HeroStars.GetObject(_currMaxStarId);
-        float _displayDamage = Util.ParameterFormula(_currMaxLevel, _upgradeData.MoveSpeed, _starData.MoveSpeed,
+        return Util.ParameterFormula(_currMaxLevel, _upgradeData.MoveSpeed, _starData.MoveSpeed,
             _starData.MoveSpeedFixedGrowth);
-        return _displayDamage;
     }
 
     /// <summary>
@@ -270,8 +262,7 @@ public class HeroControler
             heroID = Util.GetCurrMaxID(false, heroID);
         }
 
-        HeroUpgrades _upgradeData = DataManager.HeroUpgrades.GetObject(heroID);
-        return _upgradeData;
+        return DataManager.HeroUpgrades.GetObject(heroID);
     }
     #endregion
 }
