@@ -133,17 +133,11 @@ public class SpecificFunction : MonoBehaviour
     private Dictionary<string, string> StringToDictionary(string s)
     {
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
-        string[] array = s.Split(new char[]
+        string[] pairs = s.Split('&');
+        foreach (string pair in pairs)
         {
-            '&'
-        });
-        foreach (string text in array)
-        {
-            string[] array3 = text.Split(new char[]
-            {
-                '='
-            });
-            dictionary.Add(array3[0], array3[1]);
+            string[] keyAndValue = pair.Split('=');
+            dictionary.Add(keyAndValue[0], keyAndValue[1]);
         }
         return dictionary;
     }
