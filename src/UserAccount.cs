@@ -20,7 +20,7 @@ public class UserAccount
     private UserAccount()
     {
         // Each setter also saves, so loading here writes the same values straight back to storage.
-        UID = GameRunningData.LoadData(Pref_Key.USER_ID.ToString(), string.Empty); ;
+        UID = GameRunningData.LoadData(Pref_Key.USER_ID.ToString(), string.Empty);
         UName = GameRunningData.LoadData(Pref_Key.USER_Name.ToString(), string.Empty);
         UIconID = GameRunningData.LoadData(Pref_Key.USER_IconID.ToString(), string.Empty);
         IDCode = GameRunningData.LoadData(Pref_Key.USER_IDCode.ToString(), string.Empty);
