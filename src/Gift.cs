@@ -194,12 +194,12 @@ public class Gift : BaseWin {
                 List<EventDelegate> _onclicklist = go.GetComponent<UIButton>().onClick;
                 // Clears the old handlers, so each Show leaves exactly one click action.
                 _onclicklist.Clear();
-                string _okButton = GlobalText.LijiGouMai;
-                string _buputtonPrice = null;
+                string _okText = GlobalText.LijiGouMai;
+                string _buttonPrice = null;
                 // A BuyID makes this a real-money purchase. Otherwise it is paid for in gems.
                 if (buydata != null)
                 { 
-                    _buputtonPrice =  string.Format(GlobalText.BuyPrice, buydata.Price);
+                    _buttonPrice =  string.Format(GlobalText.BuyPrice, buydata.Price);
                     EventDelegate.Add(_onclicklist, delegate (){
                         CollectInfoManager.Click_GiftIAP(new string[]{ _giftData.TalkingDataID});
                         ALBERIXManager.sharedInstance.BuyItemTrigger(_giftData.BuyID, CallbackBuyGiftSuccess, CallbackBuyFailed);
@@ -209,7 +209,7 @@ public class Gift : BaseWin {
                 {
                     if (Util.CanBuy(0, _giftData.PriceGem))
                     {
-                        _okButton = GlobalText.LijiLingqu;
+                        _okText = GlobalText.LijiLingqu;
                     }
                     EventDelegate.Add(_onclicklist, delegate(){
                         CollectInfoManager.Click_GiftIAP(new string[]{ _giftData.TalkingDataID});
@@ -240,7 +240,7 @@ public class Gift : BaseWin {
                 }
                 if (go.GetComponent<IOSBuyButton>() != null)
                 {
-                    go.GetComponent<IOSBuyButton>().Show(_buputtonPrice,_okButton);
+                    go.GetComponent<IOSBuyButton>().Show(_buttonPrice,_okText);
 
                 }
             }
@@ -258,9 +258,9 @@ public class Gift : BaseWin {
             TimeManager.SetTimeScale(beforeTime);
         }
         if (closeCallback != null) {
-            Action _temp = closeCallback;
+            Action _callback = closeCallback;
             closeCallback = null;
-            _temp();
+            _callback();
         }
         if (dialogFlag)
         {
