@@ -62,20 +62,20 @@ public class DieAnimEffect : MonoBehaviour {
 
     public void PlayTest2(EventDelegate.Callback callback = null)
     {
-        float rotY = 0f;
+        float floorOffset = 0f;
 
         if (_character != null)
         {
-            rotY = _character.FlyStartPosY;
+            floorOffset = _character.FlyStartPosY;
         }
         else {
             // This fallback is used only when no character was given through Init.
-            rotY = -1.5f;
+            floorOffset = -1.5f;
         }
         foreach (var item in AnimSprite.Gravitys)
         {
             item.enabled = true;
-            item.PlayLeftRight(rotY, _character != null && _character.Flipped);
+            item.PlayLeftRight(floorOffset, _character != null && _character.Flipped);
         }
 
         foreach (var item in AnimSprite.dieHides)
