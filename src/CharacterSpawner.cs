@@ -164,10 +164,10 @@ public class CharacterSpawner : MonoBehaviour
                 }
                 else
                 {
-                    float yMinus = hero.transform.position.y + data.DistanceY;
+                    float targetY = hero.transform.position.y + data.DistanceY;
                     // The 0.01 inset keeps the object strictly inside the hero's move range rather
                     // than on its edge.
-                    spawnPos.y = Mathf.Clamp(yMinus, hero.moveRange.yMin + 0.01f, hero.moveRange.yMax - 0.01f);
+                    spawnPos.y = Mathf.Clamp(targetY, hero.moveRange.yMin + 0.01f, hero.moveRange.yMax - 0.01f);
                 }
             }
             else
@@ -307,8 +307,8 @@ public class CharacterSpawner : MonoBehaviour
                         LootUnit newLootUnit = new LootUnit { lootObj = lootObj, lootValue = value, lootCount = count };
                         character.lootUnits.Add(newLootUnit);
 
-                        Loot tempL = lootObj.GetComponent<Loot>();
-                        tempL.resourcePath = path;
+                        Loot lootComponent = lootObj.GetComponent<Loot>();
+                        lootComponent.resourcePath = path;
                     }
                     // The temporary roller object is only used to produce finalLoot and is
                     // released right after.
@@ -322,8 +322,8 @@ public class CharacterSpawner : MonoBehaviour
                     LootUnit lootU = new LootUnit { lootObj = lootObj, lootValue = lootValue, lootCount = lootCount };
                     character.lootUnits = new List<LootUnit>();
                     character.lootUnits.Add(lootU);
-                    Loot tempL = lootObj.GetComponent<Loot>();
-                    tempL.resourcePath = data.LootPrefabPath;
+                    Loot lootComponent = lootObj.GetComponent<Loot>();
+                    lootComponent.resourcePath = data.LootPrefabPath;
                 }
             }
             else if (data.LootCount == 0 && character is Zombie && data.LootValue == 0)
@@ -336,8 +336,8 @@ public class CharacterSpawner : MonoBehaviour
                 character.lootUnits = new List<LootUnit>();
                 character.lootUnits.Add(lootU);
                 //default
-                Loot tempL = lootObj.GetComponent<Loot>();
-                tempL.resourcePath = data.LootPrefabPath;
+                Loot lootComponent = lootObj.GetComponent<Loot>();
+                lootComponent.resourcePath = data.LootPrefabPath;
             }
             else
             {
