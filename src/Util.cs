@@ -766,11 +766,11 @@ public static class Util
                 GameRunningData.SaveData(Pref_Key.EndlessGold.ToString(), goldEndless + Num);
                 break;
             case Item_Type.VipWeaponBuff:
-                int buffTime;
-                if (GameRunningData.Instance.Vip_WeaponBuff.TryGetValue(1, out buffTime))
+                int ooo;
+                if (GameRunningData.Instance.Vip_WeaponBuff.TryGetValue(1, out ooo))
                 {
                     // All weapon buff time is kept under the single key 1.
-                    GameRunningData.Instance.Vip_WeaponBuff[1] = buffTime + Num;
+                    GameRunningData.Instance.Vip_WeaponBuff[1] = ooo + Num;
                 }
                 else
                 {
