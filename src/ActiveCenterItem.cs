@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class ActiveCenterItem : MonoBehaviour
 {
-    public void InitData(ActiveCenterBean _mailBean)
+    public void InitData(ActiveCenterBean _activeCenterBean)
     {
-        this._ActiveCenterBean = _mailBean;
+        this._ActiveCenterBean = _activeCenterBean;
         if (this.picRoot != null)
         {
             this.picRoot.SetChildActive(this._ActiveCenterBean.SpriteName);
@@ -32,7 +32,7 @@ public class ActiveCenterItem : MonoBehaviour
         }
     }
 
-    public void ScrallToThis()
+    public void ScrollToThis()
     {
         UIPanel panel = Util.GetPanel(base.gameObject);
         if (panel != null)

@@ -128,12 +128,12 @@ public class ActiveCenterUIControler : BaseWin
 
     public void LeftOnClick()
     {
-        ScrallToZone(currZoneID - 1);
+        ScrollToZone(currZoneID - 1);
     }
 
     public void RightOnClick()
     {
-        ScrallToZone(currZoneID + 1);
+        ScrollToZone(currZoneID + 1);
     }
 
     void LeftRightRefresh()
@@ -144,12 +144,12 @@ public class ActiveCenterUIControler : BaseWin
         leftButton.localScale = currZoneID > 0 ? Vector3.one : Vector3.zero;
     }
 
-    public void ScrallToZone(int zoneID)
+    public void ScrollToZone(int zoneID)
     {
         // If no child has that name, nothing happens, so stepping past either end is ignored.
         if (activityRoot.FindChild(zoneID.ToString()) != null)
         {
-            activityRoot.FindChild(zoneID.ToString()).GetComponent<ActiveCenterItem>().ScrallToThis();
+            activityRoot.FindChild(zoneID.ToString()).GetComponent<ActiveCenterItem>().ScrollToThis();
             OnCenterCallback(activityRoot.FindChild(zoneID.ToString()).gameObject);
         }
     }

@@ -205,7 +205,7 @@ public class BattleScene : MonoBehaviour
 			// For type 3, spawners come from a mapped spawn id, and entries with NormalOrHard 1
 			// are skipped. For type 1, entries with value 2 are skipped.
 			if( levelData.Type == 3 ) {
-				levelID = Util.GeHardLevelSpawnID(levelData.Id);
+				levelID = Util.GetHardLevelSpawnID(levelData.Id);
 			}
 			foreach( LevelSpawnerData data in DataManager.GetLevelSpawners( levelID ).Objects ) {
 				if( levelData.Type == 3 ) {

@@ -71,7 +71,7 @@ public class MapUIControler : BaseWin
         Transform zone = next != null ? _root.FindChild(ZoneOf(next).ToString()) : null;
         if (zone != null)
         {
-            zone.GetComponent<ZoneItem>().ScrallToThis();
+            zone.GetComponent<ZoneItem>().ScrollToThis();
         }
     }
 

@@ -191,7 +191,7 @@ public static class Util
     /// 获取敌人生成ID
     /// </summary>
     /// <returns></returns>
-    public static int GeHardLevelSpawnID(int currentID)
+    public static int GetHardLevelSpawnID(int currentID)
     {
         // Ids up to 2000100 are returned unchanged; only larger ids are reduced.
         if (currentID > 0 && currentID < 2000101)

@@ -71,7 +71,7 @@ public class ZoneItem : MonoBehaviour
         this.isInit = true;
     }
 
-    public void ScrallToThis()
+    public void ScrollToThis()
     {
         UIPanel _panel = Util.GetPanel(this.gameObject);
         if (_panel != null)
