@@ -109,7 +109,7 @@ public class Character : SceneObject
         DieAnimEffect dieEffect = GetComponent<DieAnimEffect>();
         if (dieEffect != null)
         {
-            dieEffect.PlayTest2(MyDestroy);
+            dieEffect.Play(MyDestroy);
         }
         else
         {

@@ -40,7 +40,7 @@ public class DieAnimEffect : MonoBehaviour {
 #if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.U))
         {
-            PlayTest2(null);
+            Play(null);
         }
         else if (Input.GetKeyDown(KeyCode.I))
         {
@@ -60,7 +60,7 @@ public class DieAnimEffect : MonoBehaviour {
         }
     }
 
-    public void PlayTest2(EventDelegate.Callback callback = null)
+    public void Play(EventDelegate.Callback callback = null)
     {
         float floorOffset = 0f;
 
