@@ -78,7 +78,7 @@ public class PanelweaponInfoUI : MonoBehaviour {
 
 		attributeRestraint.SetChildActive(_weaponData.AttackType.ToString());
 		// The equip state number, as text, selects which child marker is shown.
-		zhuangbei.SetChildActive( WeaponControler.Instance.IsWeaponEquip(_weaponData.Id).ToString() );
+		zhuangbei.SetChildActive( WeaponControler.Instance.GetWeaponEquipState(_weaponData.Id).ToString() );
 	}
 
 	public void InitRight_UpgradeLevel( WeaponData _weaponData ) {

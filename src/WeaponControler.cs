@@ -48,7 +48,7 @@ public class WeaponControler
         }
         foreach (WeaponData _data in getAllBuyWeaponData())
         {
-            if (IsWeaponEquip(_data.Id) != -1 && WeaponLevelPrompt(_data.Id))
+            if (GetWeaponEquipState(_data.Id) != -1 && WeaponLevelPrompt(_data.Id))
             {
                 return true;
             }
@@ -67,7 +67,7 @@ public class WeaponControler
         }
         foreach (WeaponData _data in getAllBuyWeaponData())
         {
-            if (IsWeaponEquip(_data.Id) != -1 && WeaponStarPrompt(_data.Id))
+            if (GetWeaponEquipState(_data.Id) != -1 && WeaponStarPrompt(_data.Id))
             {
                 return true;
             }
@@ -183,7 +183,7 @@ public class WeaponControler
     /// <summary>
     /// 1 主角装备着，2 上阵队友装备着，-1 没装备
     /// </summary>
-    public int IsWeaponEquip(int weaponId)
+    public int GetWeaponEquipState(int weaponId)
     {
         foreach (BattleWeapon weapon in GameRunningData.Instance.BattleHero.Weapons)
         {
@@ -214,7 +214,7 @@ public class WeaponControler
     /// </summary>
     public void EquipWeapon(int weaponId)
     {
-        if (IsWeaponEquip(weaponId) == 1)
+        if (GetWeaponEquipState(weaponId) == 1)
         {
             return;
         }

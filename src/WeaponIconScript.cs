@@ -206,7 +206,7 @@ public class WeaponIconScript : MonoBehaviour {
 		else if (HudManager.Instance.GetOpenHud(HudType.PanelChangeWeapon) != null) {
 			// -1 means not equipped, so the change screen takes this weapon; an equipped weapon
 			// just closes that screen.
-			if (WeaponControler.Instance.IsWeaponEquip(mWeaponId) == -1) {
+			if (WeaponControler.Instance.GetWeaponEquipState(mWeaponId) == -1) {
 				(HudManager.Instance.GetOpenHud(HudType.PanelChangeWeapon).BaseWin as PanelHeroWeaponChangeControler)
 					.RefreshEquipeWeapon(mWeaponData);
 			} else {
@@ -218,10 +218,10 @@ public class WeaponIconScript : MonoBehaviour {
 	public void SetEquiped() {
 		equipeFlag = WeaponEquipeFlag.None;
 		
-		if (WeaponControler.Instance.IsWeaponEquip(mWeaponId) == 1) {
+		if (WeaponControler.Instance.GetWeaponEquipState(mWeaponId) == 1) {
 			equipeFlag = WeaponEquipeFlag.Equipe;
 		}
-		else if (WeaponControler.Instance.IsWeaponEquip(mWeaponId) == 2) {
+		else if (WeaponControler.Instance.GetWeaponEquipState(mWeaponId) == 2) {
 			equipeFlag = WeaponEquipeFlag.PartnerEquipe;
 		}
 		
