@@ -163,7 +163,7 @@ public class BattleOverUpgradeItem : MonoBehaviour
 			}
 			else
 			{
-				GiftData giftData = GiftControler.Instance.ShowHeroGift(200, delegate
+				GiftData giftData = GiftControler.Instance.ShowHeroGift(ZombieType.CommonPartner, delegate
 				{
 					Broadcast.BroadcastMsg.Instance.Broadcast(MSG_HUD.REFRESH_PLAY_EXPERIENCE.ToString());
 				}, null);

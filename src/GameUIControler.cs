@@ -41,7 +41,7 @@ public class GameUIControler : MonoBehaviour
     /// <summary>
     /// 英雄界面要显示的类型：100 英雄，200 伙伴
     /// </summary>
-    public int heroType = 100;
+    public int heroType = ZombieType.CommonHero;
 
     void Awake()
     {
@@ -103,13 +103,13 @@ public class GameUIControler : MonoBehaviour
 
     public void InvokeOpenToHero()
     {
-        heroType = 100;
+        heroType = ZombieType.CommonHero;
         OpenFromMain(HudType.PanelHero);
     }
 
     public void InvokeOpenToPartner()
     {
-        heroType = 200;
+        heroType = ZombieType.CommonPartner;
         OpenFromMain(HudType.PanelHero);
     }
 

@@ -7,6 +7,6 @@ public class PartnerGiftButton : MonoBehaviour
 {
     public void OnClick()
     {
-        GiftControler.Instance.ShowHeroGift(200);
+        GiftControler.Instance.ShowHeroGift(ZombieType.CommonPartner);
     }
 }
