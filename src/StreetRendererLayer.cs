@@ -4,12 +4,12 @@ public class StreetRendererLayer : MonoBehaviour
 {
     private void Start()
     {
-        this.particles = base.GetComponent<ParticleSystem>();
+        this.particle = base.GetComponent<ParticleSystem>();
         if (this._renderer == null)
         {
-            if (this.particles != null)
+            if (this.particle != null)
             {
-                this._renderer = this.particles.GetComponent<Renderer>();
+                this._renderer = this.particle.GetComponent<Renderer>();
             }
             else
             {
@@ -26,5 +26,5 @@ public class StreetRendererLayer : MonoBehaviour
 
     public int sortingOrder;
 
-    private ParticleSystem particles;
+    private ParticleSystem particle;
 }
